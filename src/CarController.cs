@@ -119,6 +119,7 @@ public class CarController : MonoBehaviour {
 	void NextCheckpoint()
 	{
 		Checkpoint++;
+		if(MainScript.TRACKAVERAGEMODE) MainScript.AddAverageToScript();
 		if(MainScript.RaceType == 2)
 		{
 			CheckpointLabel.text = CheckpointLabelUpdate();

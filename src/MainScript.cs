@@ -470,7 +470,8 @@ public class MainScript : MonoBehaviour
 			}
 		}
 		if (GameMode == 2) {					//S
-			if (Vars.S_AtRace >= Vars.S_TotalRaces) {
+			// S_AtRace is incremented further down, so the race just finished is counted here.
+			if (Vars.S_AtRace + 1 >= Vars.S_TotalRaces) {
 				// A copy is taken so sorting does not reorder TA.AIA.
 				List<TrackAverages.AIAC> AIAC2 = new List<TrackAverages.AIAC> (TA.AIA);
 

@@ -319,7 +319,7 @@ public class PopUpLevelSelect : MonoBehaviour {
 			{
 				Vars.HasChampionship = true;
 				Vars.CH_AtRace = 0;
-				Vars.S_AiAmmount = 9;
+				Vars.CH_AiAmmount = 9;
 				Vars.Ch_RacesWon = 0;
 				Vars.CH_TotalRaces = 3;
 				Vars.AddChampionshipTicket (-1);
