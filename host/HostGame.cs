@@ -204,11 +204,23 @@ namespace Host
 					continue;
 				}
 				UILabel label = go.GetComponent<UILabel> ();
-				if (label != null && label.enabled) {
+				if (label != null && label.enabled && Shown (go.transform)) {
 					sb.AppendLine (go.name + ": " + label.text);
 				}
 			}
 			return sb.ToString ();
+		}
+
+		/// <summary>False under a panel that is switched off (the opened loading screen).</summary>
+		static bool Shown (Transform t)
+		{
+			for (; t != null; t = t.parent) {
+				UIPanel panel = t.GetComponent<UIPanel> ();
+				if (panel != null && !panel.enabled) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>The text of the latest-made active label of that name, or null.</summary>

@@ -18,8 +18,10 @@ namespace Host
 			GameObject uiCam = Build.Obj ("UICamera", uiRoot);
 			controls.UIcam = uiCam.AddComponent<Camera> ();
 
-			// The wheel turns about its centre; press and release grab and let go of it.
+			// The wheel turns about its centre, which is at screen (150, 120) in every race, so a
+			// player's touches can circle it; press and release grab and let go of it.
 			GameObject wheel = Build.Pedal (uiRoot, "SteeringWheel", controls, "OnPressSteeringWheel", "OnReleaseSteeringWheel");
+			wheel.transform.localPosition = new Vector3 (-250, -120, 0);
 			wheel.AddComponent<UIWidget> ();
 			controls.NGUIwheel = wheel;
 

@@ -30,6 +30,7 @@ namespace Host
 			cm.SpinOFF = Build.Tex ("BTN_SPIN_OFF");
 			cm.SpinON = Build.Tex ("BTN_SPIN_ON");
 			Build.Fill (cm);
+			cm.CustomCam = customCam;
 			GarageTotals (cm);
 
 			// The top bar, always there.
@@ -47,7 +48,7 @@ namespace Host
 			GameObject housead = Build.Hit (uiRoot, "housead");
 			Build.Script<houseadnew> (housead);
 
-			cm.ClassUnlockText = Build.Label (uiRoot, "ClassUnlockText", "Class locked: win races to unlock this class").gameObject;
+			cm.ClassUnlockText = Build.Label (uiRoot, "ClassUnlockText", "Class locked: win a season to unlock the next class").gameObject;
 			cm.ClassUnlockText.SetActive (false);
 
 			// Done shows in every panel but the select menu (ChangeMenu switches it).

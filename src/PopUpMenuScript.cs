@@ -541,11 +541,12 @@ public class PopUpMenuScript : MonoBehaviour
     }
     public void NextRace()
     {
+        MS.StartRaceWhenEnterScene = true;
         PlayerPrefs.SetInt("LoadSceneNumber", 5);
         StartCoroutine(LoadMaster.instance.LoadSceneFunction(false, true));
     }
     /// <summary>
-    /// Same scene as NextRace, but the race starts on load.
+    /// Same as NextRace: the race scene loads again and the race starts on load.
     /// </summary>
     public void RetryRace()
     {

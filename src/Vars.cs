@@ -126,11 +126,11 @@ public class Vars : ScriptableObject
 	public int CH_AiAmmount = 9;
 	public int Ch_RacesWon = 0;
 	// Championships played per class, 1 to 3; each picks the prize table of the next one.
-	public int ChampionshipE = 0;
-	public int ChampionshipD = 0;
-	public int ChampionshipC = 0;
-	public int ChampionshipB = 0;
-	public int ChampionshipA = 0;
+	public int ChampionshipE = 1;
+	public int ChampionshipD = 1;
+	public int ChampionshipC = 1;
+	public int ChampionshipB = 1;
+	public int ChampionshipA = 1;
 	public int ChampionshipTickets = 0;
 	// What AddMoney has paid since this was last set to 0 (the championship prize label).
 	public int RewardedMoney = 0;

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One start of the game through the host's classes, with its own save file and captured
+	/// output: send the commands a player types, then read labels, Vars and PlayerPrefs.
+	/// </summary>
+	public sealed class Play : IDisposable
+	{
+		public readonly HostGame Game = new HostGame ();
+		public readonly string PrefsFile;
+		readonly StringWriter output = new StringWriter ();
+		readonly TextWriter console = Console.Out;
+
+		public Play (string prefsFile = null, int seed = 7)
+		{
+			PrefsFile = prefsFile ?? Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
+			Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", PrefsFile);
+			Console.SetOut (output);
+			Game.Start ();
+			UnityEngine.Random.seed = seed;
+		}
+
+		public Vars Vars { get { return Game.Vars; } }
+
+		public string Output { get { return output.ToString (); } }
+
+		public MainScript Main { get { return GameObject.Find ("MainObject").GetComponent<MainScript> (); } }
+
+		public Play Do (params string[] lines)
+		{
+			foreach (string line in lines) {
+				Game.Execute (line);
+			}
+			return this;
+		}
+
+		public string Label (string name)
+		{
+			return Game.Label (name);
+		}
+
+		public T Get<T> (string name) where T : Component
+		{
+			GameObject go = HostGame.Find (name);
+			return go == null ? null : go.GetComponent<T> ();
+		}
+
+		/// <summary>From the main menu to the garage.</summary>
+		public Play ToGarage ()
+		{
+			return Do ("wait 3", "tap PlayGame", "wait 3");
+		}
+
+		public void Dispose ()
+		{
+			Console.SetOut (console);
+		}
+	}
+}
