@@ -65,6 +65,9 @@ namespace Host
 			Build.Hit (cm.NMM, "Money_Yes");
 			cm.NMM.SetActive (false);
 
+			// The stand the car shows on: nothing on it may fall or be pushed, so it loses any rigidbody.
+			Build.Obj ("Turntable").AddComponent<RemoveRigidBody> ();
+
 			LoadingScreen (uiRoot);
 		}
 
