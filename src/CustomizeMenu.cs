@@ -601,6 +601,8 @@ public class CustomizeMenu : MonoBehaviour
 														//Remove ads for a while
 														GameObject.Find ("housead").SetActive (false);
 
+														// The owned parts on show are the car's choice for the race.
+														TempCar.GetComponent<CarUserControl> ().SaveCar ();
 														Vars.SaveGame ();
 
 														GameObject p = (GameObject)GameObject.Instantiate (Resources.Load ("Menus/POP_LVL", typeof(GameObject)));

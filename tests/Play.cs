@@ -59,6 +59,44 @@ namespace Game.Tests
 			return Do ("wait 3", "tap PlayGame", "wait 3");
 		}
 
+		/// <summary>From the main menu to the level select pop-up in the garage.</summary>
+		public Play ToLevelSelect ()
+		{
+			return ToGarage ().Do ("tap SelectPlay", "wait 1");
+		}
+
+		/// <summary>Taps the button that starts a race and waits for the race scene and its controls pop-up.</summary>
+		public Play StartRace (string button)
+		{
+			return Do ("tap " + button, "wait 4");
+		}
+
+		/// <summary>Picks the arrows in the controls pop-up and holds the gas for 3 s.</summary>
+		public Play Drive ()
+		{
+			return Do ("tap ArrowControls", "press Gas", "wait 3");
+		}
+
+		/// <summary>Through the three checkpoints in order, to the results pop-up.</summary>
+		public Play Finish ()
+		{
+			return Do ("pass Checkpoint_01", "pass Checkpoint_02", "pass Checkpoint_03", "wait 1");
+		}
+
+		/// <summary>A race from its start button to the results pop-up.</summary>
+		public Play Race (string button)
+		{
+			return StartRace (button).Drive ().Finish ();
+		}
+
+		/// <summary>Whether the pop-up made from the prefab Menus/NAME is open.</summary>
+		public bool Open (string popUp)
+		{
+			return HostGame.Find (popUp + "(Clone)") != null;
+		}
+
+		public CarController Car { get { return Main.PlayerCarController; } }
+
 		public void Dispose ()
 		{
 			Console.SetOut (console);
