@@ -287,5 +287,33 @@ namespace Game.Tests
 				Garage.Clean ();
 			}
 		}
+
+		[Fact]
+		public void Job17_GarageCameraOrbit ()
+		{
+			using (Play p = new Play ()) {
+				p.ToGarage ().Do ("wait 2");
+				Transform cam = HostGame.Find ("CustomCam").transform;
+				float yaw = cam.eulerAngles.y;
+				p.Do ("touch 0 400 240 Began", "wait 0.02", "touch 0 403 240 Moved", "wait 0.02");
+				Assert.Equal (yaw + 3, cam.eulerAngles.y, 1);
+
+				// A drag turns at most 4 degrees a frame and the pitch stays between 10 and 80.
+				for (int i = 1; i <= 30; i++) {
+					p.Do ("touch 0 403 " + (240 + 10 * i) + " Moved", "wait 0.02");
+				}
+				Assert.Equal (10, cam.eulerAngles.x, 1);
+				for (int i = 1; i <= 30; i++) {
+					p.Do ("touch 0 403 " + (540 - 10 * i) + " Moved", "wait 0.02");
+				}
+				Assert.Equal (80, cam.eulerAngles.x, 1);
+
+				// The bottom corners belong to the buttons.
+				yaw = cam.eulerAngles.y;
+				p.Do ("touch 0 50 50 Began", "wait 0.02", "touch 0 53 50 Moved", "wait 0.02");
+				Assert.Equal (yaw, cam.eulerAngles.y, 1);
+				Garage.Clean ();
+			}
+		}
 	}
 }
