@@ -42,6 +42,22 @@ namespace Host
 			if (line == string.Empty || line.StartsWith ("#")) {
 				return !Ended;
 			}
+			try {
+				Run (line);
+			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
+				Console.WriteLine ("cannot read: " + line);
+			}
+			if (Application.QuitRequested) {
+				Ended = true;
+			}
+			if (Ended) {
+				PlayerPrefs.Save ();
+			}
+			return !Ended;
+		}
+
+		void Run (string line)
+		{
 			string command = line.Split (' ') [0];
 			string rest = line.Substring (command.Length).Trim ();
 			switch (command) {
@@ -85,13 +101,6 @@ namespace Host
 				Console.WriteLine ("unknown command: " + command);
 				break;
 			}
-			if (Application.QuitRequested) {
-				Ended = true;
-			}
-			if (Ended) {
-				PlayerPrefs.Save ();
-			}
-			return !Ended;
 		}
 
 		/// <summary>The latest-made active object of that name: the top pop-up's before the scene's.</summary>

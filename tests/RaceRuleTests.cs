@@ -214,6 +214,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SteeringWheel_TheFingerThatGrabsItTurnsIt_ReleasedItTurnsBack ()
+		{
+			using (Play p = new Play ()) {
+				p.ToLevelSelect ().StartRace ("StartSingleRaceSprint").Do ("tap SteeringWheelControls", "press Gas", "wait 2");
+				MobileControls mc = p.Get<MobileControls> ("UI Root");
+				Assert.Null (Host.HostGame.Find ("ArrowLeft"));
+
+				// The wheel's centre is at screen (150, 120): a quarter turn clockwise is 90 of 500 degrees.
+				p.Do ("touch 0 150 200 Began", "press SteeringWheel", "touch 0 230 120 Moved", "wait 0.02");
+				Assert.Equal (90f / 500f, mc.wheelAngleScaledToOne, 3);
+				// Another finger (a pedal) does not move it.
+				p.Do ("touch 1 150 40 Moved", "wait 0.5");
+				Assert.Equal (90f / 500f, mc.wheelAngleScaledToOne, 3);
+				Assert.InRange (p.Main.PlayerCar.transform.eulerAngles.y, 1f, 90f);
+
+				p.Do ("release SteeringWheel", "wait 0.5");
+				Assert.Equal (0f, mc.wheelAngleScaledToOne);
+				Clean ();
+			}
+		}
+
+		[Fact]
 		public void Checkpoints_CountOnlyInOrder ()
 		{
 			using (Play p = new Play ()) {

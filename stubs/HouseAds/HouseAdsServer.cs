@@ -18,7 +18,6 @@ public class HouseAdsServer
 	const string Site = "http://" + HostName;
 
 	HttpListener listener;
-	Thread thread;
 	int port;
 
 	public int Port { get { return port; } }
@@ -43,21 +42,12 @@ public class HouseAdsServer
 					throw;
 				continue;	// taken in the meantime: try another port
 			}
-			server.thread = new Thread( server.Serve );
-			server.thread.IsBackground = true;
-			server.thread.Name = "HouseAdsServer";
-			server.thread.Start();
+			Thread thread = new Thread( server.Serve );
+			thread.IsBackground = true;
+			thread.Name = "HouseAdsServer";
+			thread.Start();
 			return server;
 		}
-	}
-
-	public void Stop()
-	{
-		if( listener == null )
-			return;
-		listener.Close();
-		listener = null;
-		thread.Join( 2000 );
 	}
 
 	static int FreePort()

@@ -1,9 +1,8 @@
-// Stand-in for the MotionBlur image effect (Standard Assets): state only, nothing is drawn.
+// Stand-in for the MotionBlur image effect (Standard Assets): a component the scripts switch on and
+// off (enabled); nothing is drawn.
 using UnityEngine;
 
 
 public class MotionBlur : MonoBehaviour
 {
-	public float blurAmount = 0.8f;
-	public bool extraBlur = false;
 }

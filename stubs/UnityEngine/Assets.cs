@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -16,29 +16,16 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		internal byte[] data;	// the image file, once loaded
-
-		public TextureFormat format { get; private set; }
-
 		public Texture2D (int width, int height) : this (width, height, TextureFormat.RGBA32, true) { }
 
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 	}
 
-	public class Cubemap : Texture
-	{
-		public Cubemap () { }
-
-		public Cubemap (int size, TextureFormat format, bool mipmap)
-		{
-			width = height = size;
-		}
-	}
+	public class Cubemap : Texture { }
 
 	public class Shader : Object
 	{
@@ -59,21 +46,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture> ();
 
-		public Shader shader { get; set; }
-
-		public Color color { get; set; } = Color.white;
-
-		public Material (Shader shader) { this.shader = shader; }
-
-		public Material (Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			color = source.color;
-			foreach (KeyValuePair<string, Texture> e in source.textures) {
-				textures [e.Key] = e.Value;
-			}
-		}
+		public Material (Shader shader) { }
 
 		public Texture mainTexture { get { return GetTexture ("_MainTex"); } set { SetTexture ("_MainTex", value); } }
 
@@ -129,7 +102,5 @@ namespace UnityEngine
 		public void Stop () { isPlaying = false; }
 
 		public void PlayOneShot (AudioClip clip) { }
-
-		public void PlayOneShot (AudioClip clip, float volumeScale) { }
 	}
 }

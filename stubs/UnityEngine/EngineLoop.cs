@@ -477,13 +477,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get { return (float)EngineLoop.time; } }
-
 		public static float deltaTime { get { return EngineLoop.FrameTime; } }
-
-		public static float fixedDeltaTime { get { return EngineLoop.FrameTime; } }
-
-		public static int frameCount { get { return EngineLoop.frame; } }
 	}
 
 	public static class Application

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object") { }
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -58,53 +56,11 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag (string t) { return tag == t; }
-
 		public T GetComponent<T> ()
 		{
 			foreach (Component c in components) {
 				if (c is T) {
 					return (T)(object)c;
-				}
-			}
-			return default(T);
-		}
-
-		public Component GetComponent (Type type)
-		{
-			foreach (Component c in components) {
-				if (type.IsInstanceOfType (c)) {
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public T[] GetComponents<T> ()
-		{
-			List<T> found = new List<T> ();
-			foreach (Component c in components) {
-				if (c is T) {
-					found.Add ((T)(object)c);
-				}
-			}
-			return found.ToArray ();
-		}
-
-		/// <summary>On this object or an active descendant, depth first.</summary>
-		public T GetComponentInChildren<T> ()
-		{
-			if (!activeInHierarchy) {
-				return default(T);
-			}
-			T mine = GetComponent<T> ();
-			if (mine != null) {
-				return mine;
-			}
-			foreach (Transform child in _transform.children) {
-				T found = child.gameObject.GetComponentInChildren<T> ();
-				if (found != null) {
-					return found;
 				}
 			}
 			return default(T);
@@ -132,8 +88,6 @@ namespace UnityEngine
 		{
 			Deliver (methodName, value, value != null, options);
 		}
-
-		public void SendMessage (string methodName, SendMessageOptions options) { Deliver (methodName, null, false, options); }
 
 		void Deliver (string methodName, object value, bool hasArg, SendMessageOptions options)
 		{
@@ -199,28 +153,11 @@ namespace UnityEngine
 
 		public override string name { get { return go.name; } set { go.name = value; } }
 
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
-
-		public Component GetComponent (Type type) { return go.GetComponent (type); }
-
-		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (); }
-
-		public Camera camera { get { return go.camera; } }
 
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 
 		public AudioSource audio { get { return go.audio; } }
-
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			go.SendMessage (methodName, value, options);
-		}
-
-		public void SendMessage (string methodName, SendMessageOptions options) { go.SendMessage (methodName, options); }
 	}
 
 	public class Behaviour : Component
@@ -256,8 +193,6 @@ namespace UnityEngine
 			}
 			return EngineLoop.StartRoutine (this, routine);
 		}
-
-		public void StopAllCoroutines () { EngineLoop.StopRoutines (this); }
 
 		public static void print (object message) { Debug.Log (message); }
 	}

@@ -13,18 +13,9 @@ namespace UnityEngine
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
-		Mouse0 = 323
-	}
+	public enum KeyCode { Escape = 27, LeftAlt = 308 }
 
 	public static class Input
 	{
@@ -81,8 +72,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown (KeyCode key) { return keys.Contains (key); }
-
-		public static bool GetKey (KeyCode key) { return keys.Contains (key); }
 
 		public static Touch[] touches { get { return (Touch[])current.Clone (); } }
 

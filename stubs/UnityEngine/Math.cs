@@ -16,23 +16,13 @@ namespace UnityEngine
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Sign (float f) { return f >= 0 ? 1f : -1f; }
-		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
-		public static float Cos (float f) { return (float)Math.Cos (f); }
-		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static float Round (float f) { return (float)Math.Round (f); }	// halves go to the even number, as Unity's
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 		public static float Repeat (float t, float length) { return Clamp (t - Floor (t / length) * length, 0f, length); }
@@ -45,11 +35,6 @@ namespace UnityEngine
 
 		/// <summary>Lerp the short way round 360 degrees.</summary>
 		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle (a, b) * Clamp01 (t); }
-
-		public static float MoveTowards (float current, float target, float maxDelta)
-		{
-			return Abs (target - current) <= maxDelta ? target : current + Sign (target - current) * maxDelta;
-		}
 
 		public static bool Approximately (float a, float b)
 		{
@@ -96,11 +81,8 @@ namespace UnityEngine
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-		public static Vector2 one { get { return new Vector2 (1, 1); } }
 		public static Vector2 up { get { return new Vector2 (0, 1); } }
-		public static Vector2 right { get { return new Vector2 (1, 0); } }
 
-		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
@@ -110,16 +92,9 @@ namespace UnityEngine
 		{
 			return (float)Math.Acos (Mathf.Clamp (Dot (from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
 		}
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 
-		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
-		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator * (float d, Vector2 a) { return new Vector2 (a.x * d, a.y * d); }
 		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 
@@ -133,21 +108,16 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize () { this = normalized; }
 
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b)
@@ -155,12 +125,6 @@ namespace UnityEngine
 			return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Angle (Vector3 from, Vector3 to)
-		{
-			return (float)Math.Acos (Mathf.Clamp (Dot (from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-		}
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -181,8 +145,6 @@ namespace UnityEngine
 		public float x, y, z, w;
 
 		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-		public static Vector4 zero { get { return new Vector4 (0, 0, 0, 0); } }
 
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
@@ -225,7 +187,6 @@ namespace UnityEngine
 				}
 				return new Vector3 (Deg (ax), Deg (ay), Deg (az));
 			}
-			set { this = Euler (value); }
 		}
 
 		static float Deg (double rad)
@@ -279,8 +240,6 @@ namespace UnityEngine
 			return new Quaternion ((float)((m02 + m20) / s), (float)((m12 + m21) / s), (float)(s / 4), (float)((m10 - m01) / s));
 		}
 
-		public static Quaternion LookRotation (Vector3 forward) { return LookRotation (forward, Vector3.up); }
-
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
 			return new Quaternion (
@@ -311,14 +270,9 @@ namespace UnityEngine
 		public float r, g, b, a;
 
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) : this (r, g, b, 1f) { }
 
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
-		public static Color red { get { return new Color (1, 0, 0, 1); } }
-		public static Color green { get { return new Color (0, 1, 0, 1); } }
-		public static Color blue { get { return new Color (0, 0, 1, 1); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}

@@ -101,31 +101,15 @@ namespace UnityEngine
 
 		public static void Log (object message) { Console.WriteLine (Text (message)); }
 
-		public static void LogWarning (object message) { Console.WriteLine ("Warning: " + Text (message)); }
-
 		public static void LogError (object message) { Console.WriteLine ("Error: " + Text (message)); }
-
-		public static void LogException (Exception exception) { Console.WriteLine ("Exception: " + exception); }
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
 	[AttributeUsage (AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu (string menuName) { }
-		public AddComponentMenu (string menuName, int order) { }
-	}
-
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent (Type type) { }
-		public RequireComponent (Type type, Type type2) { }
-		public RequireComponent (Type type, Type type2, Type type3) { }
 	}
 }

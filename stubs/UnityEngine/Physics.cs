@@ -47,31 +47,23 @@ namespace UnityEngine
 			d = direction.normalized;
 		}
 
-		public Vector3 origin { get { return o; } set { o = value; } }
+		public Vector3 origin { get { return o; } }
 
-		public Vector3 direction { get { return d; } set { d = value.normalized; } }
-
-		public Vector3 GetPoint (float distance) { return o + d * distance; }
+		public Vector3 direction { get { return d; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
 
-		public Vector3 point { get; internal set; }
-
-		public float distance { get; internal set; }
-
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.GetComponent<Rigidbody> (); } }
 	}
 
 	public static class Physics
 	{
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast (ray, out hitInfo, Mathf.Infinity); }
 
-		/// <summary>The nearest active, enabled BoxCollider on the ray (world box: position + center, size * lossyScale, unrotated).</summary>
+		/// <summary>The nearest BoxCollider of an active object on the ray (world box: position, size * lossyScale, unrotated).</summary>
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit ();
@@ -84,12 +76,10 @@ namespace UnityEngine
 				foreach (Component c in go.components) {
 					BoxCollider box = c as BoxCollider;
 					float t;
-					if (box != null && box.enabled && Hit (ray, box, out t) && t <= best) {
+					if (box != null && Hit (ray, box, out t) && t <= best) {
 						best = t;
 						found = true;
 						hitInfo.collider = box;
-						hitInfo.distance = t;
-						hitInfo.point = ray.GetPoint (t);
 					}
 				}
 			}
@@ -98,7 +88,7 @@ namespace UnityEngine
 
 		static bool Hit (Ray ray, BoxCollider box, out float distance)
 		{
-			Vector3 centre = box.transform.position + box.center;
+			Vector3 centre = box.transform.position;
 			Vector3 half = Vector3.Scale (box.size, box.transform.lossyScale) * 0.5f;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { centre.x - Math.Abs (half.x), centre.y - Math.Abs (half.y), centre.z - Math.Abs (half.z) };
@@ -126,15 +116,11 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-
 		public bool isTrigger { get; set; }
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
-
 		public Vector3 size { get; set; } = Vector3.one;
 	}
 
@@ -142,21 +128,19 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
 	}
 
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
-	/// <summary>All the physics there is: added forces change the velocities on the fixed step, which move the body.</summary>
+	/// <summary>All the physics there is: added forces change the velocity on the fixed step, and the velocities move the body.</summary>
 	public class Rigidbody : Component
 	{
-		public float mass = 1, drag = 0;
+		public float mass = 1;
 		public Vector3 velocity, angularVelocity;
 		public RigidbodyConstraints constraints;
-		public bool isKinematic;
 
-		Vector3 force, push, torque, twist;	// divided by mass at the step / not
+		Vector3 force, push;	// divided by mass at the step / not
 
 		static Vector3 Dt (Vector3 v, ForceMode mode)
 		{
@@ -175,33 +159,20 @@ namespace UnityEngine
 		/// <summary>The force in the body's own axes.</summary>
 		public void AddRelativeForce (Vector3 f, ForceMode mode = ForceMode.Force) { AddForce (transform.rotation * f, mode); }
 
-		public void AddTorque (Vector3 t, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse) {
-				torque += Dt (t, mode);
-			} else {
-				twist += Dt (t, mode);
-			}
-		}
-
 		internal void Step (float dt)
 		{
-			if (!isKinematic) {
-				float m = mass > 0 ? mass : 1;
-				velocity += force / m + push;
-				angularVelocity += torque / m + twist;
-				velocity *= 1f / (1f + drag * dt);
-				RigidbodyConstraints k = constraints;
-				velocity = new Vector3 (Free (k, RigidbodyConstraints.FreezePositionX, velocity.x),
-					Free (k, RigidbodyConstraints.FreezePositionY, velocity.y), Free (k, RigidbodyConstraints.FreezePositionZ, velocity.z));
-				angularVelocity = new Vector3 (Free (k, RigidbodyConstraints.FreezeRotationX, angularVelocity.x),
-					Free (k, RigidbodyConstraints.FreezeRotationY, angularVelocity.y), Free (k, RigidbodyConstraints.FreezeRotationZ, angularVelocity.z));
-				transform.position += velocity * dt;
-				if (angularVelocity.sqrMagnitude > 0) {
-					transform.rotation = Quaternion.Euler (angularVelocity * (Mathf.Rad2Deg * dt)) * transform.rotation;
-				}
+			float m = mass > 0 ? mass : 1;
+			velocity += force / m + push;
+			RigidbodyConstraints k = constraints;
+			velocity = new Vector3 (Free (k, RigidbodyConstraints.FreezePositionX, velocity.x),
+				Free (k, RigidbodyConstraints.FreezePositionY, velocity.y), Free (k, RigidbodyConstraints.FreezePositionZ, velocity.z));
+			angularVelocity = new Vector3 (Free (k, RigidbodyConstraints.FreezeRotationX, angularVelocity.x),
+				Free (k, RigidbodyConstraints.FreezeRotationY, angularVelocity.y), Free (k, RigidbodyConstraints.FreezeRotationZ, angularVelocity.z));
+			transform.position += velocity * dt;
+			if (angularVelocity.sqrMagnitude > 0) {
+				transform.rotation = Quaternion.Euler (angularVelocity * (Mathf.Rad2Deg * dt)) * transform.rotation;
 			}
-			force = push = torque = twist = Vector3.zero;
+			force = push = Vector3.zero;
 		}
 
 		static float Free (RigidbodyConstraints k, RigidbodyConstraints axis, float v) { return (k & axis) != 0 ? 0 : v; }

@@ -104,7 +104,5 @@ namespace UnityEngine
 		public static bool HasKey (string key) { return key != null && Data.ContainsKey (key); }
 
 		public static void DeleteKey (string key) { Data.Remove (key); }
-
-		public static void DeleteAll () { Data.Clear (); }
 	}
 }

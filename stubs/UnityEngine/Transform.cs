@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 
-		public Quaternion localRotation { get { return lr; } set { lr = value; } }
-
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 
 		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler (value); } }
@@ -39,8 +37,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
-
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 
@@ -127,10 +123,6 @@ namespace UnityEngine
 			return new Vector3 (Div (v.x, ls.x), Div (v.y, ls.y), Div (v.z, ls.z));
 		}
 
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
-
 		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler (eulers);
@@ -144,8 +136,6 @@ namespace UnityEngine
 		public void Rotate (float x, float y, float z, Space relativeTo = Space.Self) { Rotate (new Vector3 (x, y, z), relativeTo); }
 
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
-
-		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
 
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp)
 		{

@@ -21,8 +21,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-
-		public float progress { get { return 1f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -36,12 +34,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> hosts = new Dictionary<string, string> (StringComparer.OrdinalIgnoreCase);
 		static bool envRead;
 
-		public string url { get; private set; }
 		public string text { get; private set; }
 		public byte[] bytes { get; private set; }
-		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 
 		/// <summary>Requests go to hostAndPort (e.g. "127.0.0.1:8080") instead of hostName.</summary>
 		public static void MapHost (string hostName, string hostAndPort)
@@ -78,7 +73,6 @@ namespace UnityEngine
 
 		public WWW (string url)
 		{
-			this.url = url;
 			text = "";
 			bytes = new byte[0];
 			try {
@@ -87,16 +81,14 @@ namespace UnityEngine
 					if (response.IsSuccessStatusCode) {
 						bytes = body;
 						text = Encoding.UTF8.GetString (body);
-					} else {
-						error = (int)response.StatusCode + " " + response.ReasonPhrase;
 					}
 				}
-			} catch (Exception e) {
-				error = e is System.Threading.Tasks.TaskCanceledException ? "timed out" : e.Message;
+			} catch (Exception) {
+				// a failed request leaves text and bytes empty
 			}
 		}
 
-		/// <summary>Takes the image's size from its PNG header and keeps the bytes in the texture.</summary>
+		/// <summary>Takes the image's size from its PNG header.</summary>
 		public void LoadImageIntoTexture (Texture2D texture)
 		{
 			byte[] b = bytes;
@@ -105,7 +97,6 @@ namespace UnityEngine
 			}
 			texture.width = (b [16] << 24) | (b [17] << 16) | (b [18] << 8) | b [19];
 			texture.height = (b [20] << 24) | (b [21] << 16) | (b [22] << 8) | b [23];
-			texture.data = b;
 		}
 	}
 
