@@ -12,18 +12,10 @@ public static class NativeNotificationAgent
 
 	public static event Action<Dictionary<string, string>> OnNotificationClicked;
 
-	// Keeps one listener: a second one is destroyed while the first lives. The flag alone can't
-	// tell, because the engine may be started again in the same process.
+	// Keeps one listener alive across scenes (see RetainedListener).
 	public static void RetainGameObject( ref bool instanceFound, GameObject go )
 	{
-		if( _retained != null && _retained != go )
-		{
-			UnityEngine.Object.Destroy( go );
-			return;
-		}
-		_retained = go;
-		instanceFound = true;
-		UnityEngine.Object.DontDestroyOnLoad( go );
+		RetainedListener.Keep( ref _retained, ref instanceFound, go );
 	}
 
 	// The phone hands over a clicked notification: its fields are "action" and "actioninfo".
