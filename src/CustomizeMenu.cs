@@ -603,6 +603,7 @@ public class CustomizeMenu : MonoBehaviour
 
 														// The owned parts on show are the car's choice for the race.
 														TempCar.GetComponent<CarUserControl> ().SaveCar ();
+														Vars.RaceClass = TempCar.GetComponent<CarUserControl> ().Class;
 														Vars.SaveGame ();
 
 														GameObject p = (GameObject)GameObject.Instantiate (Resources.Load ("Menus/POP_LVL", typeof(GameObject)));

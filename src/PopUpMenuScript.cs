@@ -987,14 +987,9 @@ public class PopUpMenuScript : MonoBehaviour
             }
             if (Vars.RaceClass == "E")
             {
-                // The class championship counter rises on every mode-3 call and is capped at 3.
-                // Its value 1..3 selects the prize table, so later championships in a class pay
-                // more.
-                Vars.ChampionshipE++;
-                if (Vars.ChampionshipE > 3)
-                {
-                    Vars.ChampionshipE = 3;
-                }
+                // The class championship counter rises once, when a championship ends, and is
+                // capped at 3. Its value 1..3 selects the prize table, so later championships in
+                // a class pay more.
                 // Championship tables pay places 1-8 only. Rows 9 and 10 are set to 0.
                 if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
                 {
@@ -1134,15 +1129,15 @@ public class PopUpMenuScript : MonoBehaviour
                         RewardPos9 = 0;
                         RewardPos10 = 0;
                     }
+                    Vars.ChampionshipE++;
+                    if (Vars.ChampionshipE > 3)
+                    {
+                        Vars.ChampionshipE = 3;
+                    }
                 }
             }
             if (Vars.RaceClass == "D")
             {
-                Vars.ChampionshipD++;
-                if (Vars.ChampionshipD > 3)
-                {
-                    Vars.ChampionshipD = 3;
-                }
                 if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
                 {
                     if (Vars.ChampionshipD == 1)
@@ -1286,15 +1281,15 @@ public class PopUpMenuScript : MonoBehaviour
                         RewardPos9 = 0;
                         RewardPos10 = 0;
                     }
+                    Vars.ChampionshipD++;
+                    if (Vars.ChampionshipD > 3)
+                    {
+                        Vars.ChampionshipD = 3;
+                    }
                 }
             }
             if (Vars.RaceClass == "C")
             {
-                Vars.ChampionshipC++;
-                if (Vars.ChampionshipC > 3)
-                {
-                    Vars.ChampionshipC = 3;
-                }
                 if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
                 {
                     if (Vars.ChampionshipC == 1)
@@ -1435,15 +1430,15 @@ public class PopUpMenuScript : MonoBehaviour
                         RewardPos9 = 0;
                         RewardPos10 = 0;
                     }
+                    Vars.ChampionshipC++;
+                    if (Vars.ChampionshipC > 3)
+                    {
+                        Vars.ChampionshipC = 3;
+                    }
                 }
             }
             if (Vars.RaceClass == "B")
             {
-                Vars.ChampionshipB++;
-                if (Vars.ChampionshipB > 3)
-                {
-                    Vars.ChampionshipB = 3;
-                }
                 if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
                 {
                     if (Vars.ChampionshipB == 1)
@@ -1583,15 +1578,15 @@ public class PopUpMenuScript : MonoBehaviour
                         RewardPos9 = 0;
                         RewardPos10 = 0;
                     }
+                    Vars.ChampionshipB++;
+                    if (Vars.ChampionshipB > 3)
+                    {
+                        Vars.ChampionshipB = 3;
+                    }
                 }
             }
             if (Vars.RaceClass == "A")
             {
-                Vars.ChampionshipA++;
-                if (Vars.ChampionshipA > 3)
-                {
-                    Vars.ChampionshipA = 3;
-                }
                 if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
                 {
                     if (Vars.ChampionshipA == 1)
@@ -1731,6 +1726,11 @@ public class PopUpMenuScript : MonoBehaviour
                         RewardPos8 = 3797;
                         RewardPos9 = 0;
                         RewardPos10 = 0;
+                    }
+                    Vars.ChampionshipA++;
+                    if (Vars.ChampionshipA > 3)
+                    {
+                        Vars.ChampionshipA = 3;
                     }
                 }
             }

@@ -103,7 +103,7 @@ public class TicketShopScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns 0 when RaceClass is not E to A or ChampionshipE is not 1 to 3. Across the 15 steps
+	/// Returns 0 when RaceClass is not E to A or that class's championship stage is not 1 to 3. Across the 15 steps
 	/// prices rise by about 10% each, for example 5000, 5500, 6050, 6655, up to 18987.
 	/// </summary>
 	int GetChampionshipPrice()
@@ -126,65 +126,65 @@ public class TicketShopScript : MonoBehaviour {
 		}
 		
 		
-		if (Vars.RaceClass == "D" && Vars.ChampionshipE == 1)
+		if (Vars.RaceClass == "D" && Vars.ChampionshipD == 1)
 		{
 			price = 6655;
 		}
 		
-		if (Vars.RaceClass == "D" && Vars.ChampionshipE == 2)
+		if (Vars.RaceClass == "D" && Vars.ChampionshipD == 2)
 		{
 			price = 7321;
 		}
 		
-		if (Vars.RaceClass == "D" && Vars.ChampionshipE == 3)
+		if (Vars.RaceClass == "D" && Vars.ChampionshipD == 3)
 		{
 			price = 8053;
 		}
 		
 		
-		if (Vars.RaceClass == "C" && Vars.ChampionshipE == 1)
+		if (Vars.RaceClass == "C" && Vars.ChampionshipC == 1)
 		{
 			price = 8855;
 		}
 		
-		if (Vars.RaceClass == "C" && Vars.ChampionshipE == 2)
+		if (Vars.RaceClass == "C" && Vars.ChampionshipC == 2)
 		{
 			price = 9744;
 		}
 		
-		if (Vars.RaceClass == "C" && Vars.ChampionshipE == 3)
+		if (Vars.RaceClass == "C" && Vars.ChampionshipC == 3)
 		{
 			price = 10718;
 		}
 		
 		
-		if (Vars.RaceClass == "B" && Vars.ChampionshipE == 1)
+		if (Vars.RaceClass == "B" && Vars.ChampionshipB == 1)
 		{
 			price = 11790;
 		}
 		
-		if (Vars.RaceClass == "B" && Vars.ChampionshipE == 2)
+		if (Vars.RaceClass == "B" && Vars.ChampionshipB == 2)
 		{
 			price = 12969;
 		}
 		
-		if (Vars.RaceClass == "B" && Vars.ChampionshipE == 3)
+		if (Vars.RaceClass == "B" && Vars.ChampionshipB == 3)
 		{
 			price = 14266;
 		}
 		
 		
-		if (Vars.RaceClass == "A" && Vars.ChampionshipE == 1)
+		if (Vars.RaceClass == "A" && Vars.ChampionshipA == 1)
 		{
 			price = 15692;
 		}
 		
-		if (Vars.RaceClass == "A" && Vars.ChampionshipE == 2)
+		if (Vars.RaceClass == "A" && Vars.ChampionshipA == 2)
 		{
 			price = 17261;
 		}
 		
-		if (Vars.RaceClass == "A" && Vars.ChampionshipE == 3)
+		if (Vars.RaceClass == "A" && Vars.ChampionshipA == 3)
 		{
 			price = 18987;
 		}

@@ -197,7 +197,8 @@ namespace Game.Tests
 			int[] prices = { 5000, 5500, 6050, 6655, 7321, 8053, 8855, 9744, 10718, 11790, 12969, 14266, 15692, 17261, 18987 };
 			for (int c = 0; c < 5; c++) {
 				for (int stage = 1; stage <= 3; stage++) {
-					using (Play p = Garage.Saved ("RaceClass=" + classes [c] + " ChampionshipE=" + stage)) {
+					// Car c + 1 is of class c; the race class comes from the car taken to the race.
+					using (Play p = Garage.Saved ("SelectedCar=" + (c + 1) + " Bought_Car_" + (c + 1) + "=1 ClassesUnlocked=5 Championship" + classes [c] + "=" + stage)) {
 						p.ToGarage ().Do ("tap SelectPlay", "wait 1", "tap StartChampionship", "wait 0.1");
 						Assert.Equal (Dots (prices [c * 3 + stage - 1]), p.Label ("PriceLabel"));
 					}
@@ -205,7 +206,7 @@ namespace Game.Tests
 			}
 
 			// Class C, stage 2 (9.744): exactly the price buys a ticket; then, with 0, nothing.
-			using (Play p = Garage.Saved ("RaceClass=C ChampionshipE=2 Money=9744")) {
+			using (Play p = Garage.Saved ("SelectedCar=3 Bought_Car_3=1 ClassesUnlocked=5 ChampionshipC=2 Money=9744")) {
 				p.ToGarage ().Do ("tap SelectPlay", "wait 1", "tap StartChampionship", "wait 0.1", "tap BuyPack_2");
 				Assert.Equal (0, p.Vars.Money);
 				Assert.Equal (1, p.Vars.ChampionshipTickets);

@@ -166,16 +166,17 @@ namespace Game.Tests
 		[Fact]
 		public void ChampionshipEnd_PlaceByWins_PrizeByClassAndStage ()
 		{
-			// The last race of a stage-3 championship with two wins: winning it makes three.
+			// The last race of a championship with two wins: winning it makes three. The class's
+			// stage picks the prize table and rises once the championship ends, up to 3.
 			var cases = new[] {
-				new { Class = "E", Seed = Win, Title = "You finished 1st!", Prize = 24000 },
-				new { Class = "A", Seed = Lose, Title = "You finished 2nd!", Prize = 56962 },
+				new { Class = "E", Stage = 1, Seed = Win, Title = "You finished 1st!", Prize = 20000, Next = 2 },
+				new { Class = "A", Stage = 3, Seed = Lose, Title = "You finished 2nd!", Prize = 56962, Next = 3 },
 			};
 			foreach (var c in cases) {
 				using (Play p = new Play ()) {
 					p.ToLevelSelect ();
 					p.Vars.RaceClass = c.Class;
-					p.Vars.ChampionshipE = p.Vars.ChampionshipA = 3;
+					p.Vars.ChampionshipE = p.Vars.ChampionshipA = c.Stage;
 					p.Vars.HasChampionship = true;
 					p.Vars.CH_AtRace = 2;
 					p.Vars.Ch_RacesWon = 2;
@@ -187,6 +188,7 @@ namespace Game.Tests
 					Assert.Equal ("Player", p.Label ("Leaderboard_1"));
 					Assert.Equal (Shown (c.Prize), p.Label ("Leaderboard_21"));
 					Assert.Equal (c.Prize, p.Vars.Money);
+					Assert.Equal (c.Next, c.Class == "E" ? p.Vars.ChampionshipE : p.Vars.ChampionshipA);
 					Assert.False (p.Vars.HasChampionship);
 					Assert.Equal (0, p.Vars.CH_AtRace);
 					Clean ();
