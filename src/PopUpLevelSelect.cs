@@ -206,7 +206,7 @@ public class PopUpLevelSelect : MonoBehaviour {
 		//Add the AI Rivals points to the season list
 		int Cycle = 0;
 		// The first nine AI entries among the first ten list items are stored in order as the
-		// season AI points; the player entry was appended last and is not reached by this loop
+		// season AI names and points; the player entry was appended last and is not reached by this loop
 		// unless the list has fewer than ten AI entries.
 		for (int I = 0; I < 10; I++)
 		{
@@ -215,46 +215,55 @@ public class PopUpLevelSelect : MonoBehaviour {
 				if (Cycle == 0)
 				{
 					Vars.S_AI_1_Points = AiList[I].Points;
+					Vars.S_AI_1_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 1)
 				{
 					Vars.S_AI_2_Points = AiList[I].Points;
+					Vars.S_AI_2_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 2)
 				{
 					Vars.S_AI_3_Points = AiList[I].Points;
+					Vars.S_AI_3_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 3)
 				{
 					Vars.S_AI_4_Points = AiList[I].Points;
+					Vars.S_AI_4_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 4)
 				{
 					Vars.S_AI_5_Points = AiList[I].Points;
+					Vars.S_AI_5_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 5)
 				{
 					Vars.S_AI_6_Points = AiList[I].Points;
+					Vars.S_AI_6_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 6)
 				{
 					Vars.S_AI_7_Points = AiList[I].Points;
+					Vars.S_AI_7_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 7)
 				{
 					Vars.S_AI_8_Points = AiList[I].Points;
+					Vars.S_AI_8_Name = AiList[I].Name;
 					Cycle++;
 				}
 				else if (Cycle == 8)
 				{
 					Vars.S_AI_9_Points = AiList[I].Points;
+					Vars.S_AI_9_Name = AiList[I].Name;
 					Cycle++;
 				}
 			}
@@ -373,6 +382,7 @@ public class PopUpLevelSelect : MonoBehaviour {
 				Vars.S_AI_7_Points = 0;
 				Vars.S_AI_8_Points = 0;
 				Vars.S_AI_9_Points = 0;
+				MS.LoadAI ();
 			}
 			
 			//Load the scene

@@ -143,6 +143,7 @@ public class PopUpMenuScript : MonoBehaviour
             // The season ends once its race counter reaches the total. ShowLeaderboard has already
             // run by now, so it still saw HasSeason as true for this last race.
             Vars.HasSeason = false;
+            Vars.SaveGame();
         }
 
         // The season-points column is shown only in game mode 2.

@@ -164,6 +164,56 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SeasonEnd_IsSaved_ARestartBeginsANewSeason ()
+		{
+			string save;
+			using (Play p = new Play ()) {
+				save = p.PrefsFile;
+				p.Vars.HasSeason = true;
+				p.Vars.S_AtRace = 12;
+				p.ToLevelSelect ().Race ("ContinueSeason").Do ("tap ToMenu", "wait 3", "tap Quit");
+			}
+			using (Play p = new Play (save)) {
+				p.ToLevelSelect ().Race ("ContinueSeason");
+				Assert.True (p.Open ("POP_SE"));
+				Assert.Equal (1, p.Vars.S_AtRace);
+				Clean ();
+			}
+		}
+
+		[Fact]
+		public void NewSeason_RivalsStartAtZero ()
+		{
+			using (Play p = new Play ()) {
+				p.Vars.HasSeason = true;
+				p.Vars.S_AtRace = 12;
+				p.ToLevelSelect ().Race ("ContinueSeason").Do ("tap ToRaceSelect", "wait 3").Race ("ContinueSeason");
+				Assert.Equal (1, p.Vars.S_AtRace);
+				Assert.Equal (101, p.Main.GetComponent<TrackAverages> ().AIA.Sum (r => r.Points) + p.Vars.RacePoints);
+				Clean ();
+			}
+		}
+
+		[Fact]
+		public void SeasonStanding_RivalsKeepTheirPointsAcrossARestart ()
+		{
+			string save;
+			string[] board;
+			using (Play p = new Play ()) {
+				save = p.PrefsFile;
+				p.ToLevelSelect ().Race ("ContinueSeason").Do ("tap ToRaceSelect", "wait 3");
+				board = Labels (p, 1, 20);
+				// The garage's Play button saves, after the level select has shown the standings.
+				p.Do ("tap ToGarage", "wait 3", "tap SelectPlay", "quit");
+			}
+			using (Play p = new Play (save)) {
+				p.ToLevelSelect ();
+				Assert.Equal (board, Labels (p, 1, 20));
+				Clean ();
+			}
+		}
+
+		[Fact]
 		public void ChampionshipEnd_PlaceByWins_PrizeByClassAndStage ()
 		{
 			// The last race of a championship with two wins: winning it makes three. The class's
