@@ -238,8 +238,10 @@ public class CarUserControl : MonoBehaviour
 		}
 		if (IsGarageCar)
 		{
-		    // Prices are refreshed only after this car has loaded its upgrade levels.
+		    // Prices are refreshed, and the owned choices to revert to taken, only after this car
+		    // has loaded its upgrade levels and saved choices.
 		    GameObject.Find("CustomizeMenuScript").GetComponent<CustomizeMenu>().UpdateUpgradePrices();
+		    GameObject.Find("CustomizeMenuScript").GetComponent<CustomizeMenu>().CheckCorrect();
 		}
 	}
 
@@ -463,7 +465,6 @@ public void DeactivateWheels()
                     {
                         transform.FindChild("NeonLight_" + i).gameObject.GetComponent<MeshRenderer>().enabled = false;
                     }
-                    transform.FindChild("NeonLight_" + i).gameObject.GetComponent<MeshRenderer>().enabled = false;
                 }
                 for (int i = 1; i <= 4; i++)
                 {

@@ -191,6 +191,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FirstPreviewAfterAStart_RevertsToTheCarsOwnPart ()
+		{
+			using (Play p = Garage.Saved ("Money=500")) {
+				p.ToGarage ().Do ("tap SelectPaintMenu", "tap Icon_3", "tap Icon_Unlock", "tap DoneButton", "quit");
+				using (Play again = new Play (p.PrefsFile)) {
+					again.ToGarage ().Do ("tap SelectPaintMenu", "tap Icon_4", "tap BackButton");
+					Assert.Equal (3, Garage.Car (again).SelectedPaint);
+					Garage.Clean ();
+				}
+			}
+		}
+
+		[Fact]
+		public void BoughtNeon_LightsTheCar_NeonOneLeavesItDark ()
+		{
+			using (Play p = Garage.Saved ("Money=600")) {
+				p.ToGarage ().Do ("tap SelectGlassMenu", "tap SelectNeonB", "tap Icon_3", "tap Icon_Unlock");
+				Assert.True (Garage.Car (p).Bought_Neon_3);
+				for (int i = 1; i <= 4; i++) {
+					MeshRenderer neon = Garage.Car (p).transform.FindChild ("NeonLight_" + i).GetComponent<MeshRenderer> ();
+					Assert.True (neon.enabled);
+					Assert.Equal ("Neon_3", neon.material.name);
+				}
+				p.Do ("tap Icon_1");
+				Assert.False (Garage.Car (p).transform.FindChild ("NeonLight_1").GetComponent<MeshRenderer> ().enabled);
+				Garage.Clean ();
+			}
+		}
+
+		[Fact]
 		public void TicketPrice_ByClassAndStage_BoughtOnlyWithEnoughCoins ()
 		{
 			string[] classes = { "E", "D", "C", "B", "A" };
