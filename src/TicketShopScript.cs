@@ -103,8 +103,9 @@ public class TicketShopScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns 0 when RaceClass is not E to A or that class's championship stage is not 1 to 3. Across the 15 steps
-	/// prices rise by about 10% each, for example 5000, 5500, 6050, 6655, up to 18987.
+	/// Returns 0 when RaceClass is not E to A or that class's championship stage is not 1 to 3.
+	/// Across the 15 steps prices rise by about 10% each, for example 5000, 5500, 6050, 6655, up to
+	/// 18987.
 	/// </summary>
 	int GetChampionshipPrice()
 	{
