@@ -257,7 +257,8 @@ public class CarUserControl : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (Input.GetKeyDown(KeyCode.LeftAlt))
+		// Only the car being driven takes the nitro key; garage and idle cars never run its timer.
+		if (CarActive && Input.GetKeyDown(KeyCode.LeftAlt))
 		{
 			StartNitro();
 		}
@@ -765,28 +766,30 @@ public void DeactivateWheels()
         materials[BodyShaderNum].SetTexture("_DecalMap", null);
         materials[BodyShaderNum].SetTexture("_DecalMap", Resources.Load<Texture2D>("Decals/alpha0"));	
 
-		materials[BodyShaderNum].SetTexture("_DecalMap", TPCD[SelectedDecals]);
+		// As in SetCarCustomization, 1 keeps alpha0 and a higher n reads slot n - 1.
+		if (SelectedDecals - 1 > 0)
+			materials[BodyShaderNum].SetTexture("_DecalMap", TempCarDecals[SelectedDecals - 1]);
 		Body.GetComponent<RenderCubemapReflection>().CubeMapCreated = false;
 		Body.GetComponent<MeshRenderer>().materials = materials;
 		for (int i = 1; i <= 4; i++)
 		{
 			
-			transform.FindChild("NeonLight_" + i).gameObject.GetComponent<MeshRenderer>().enabled = true;
+			transform.FindChild("NeonLight_" + i).gameObject.GetComponent<MeshRenderer>().enabled = SelectedNeon > 1;
 			transform.FindChild("NeonLight_" + i).gameObject.GetComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/Neon_" + SelectedNeon);
 		}
 		FindWheels();
 		DeactivateWheels();
-		WheelList1[SelectedWheels].SetActive(true);
-		WheelList2[SelectedWheels].SetActive(true);
-		WheelList3[SelectedWheels].SetActive(true);
-		WheelList4[SelectedWheels].SetActive(true);
+		WheelList1[SelectedWheels - 1].SetActive(true);
+		WheelList2[SelectedWheels - 1].SetActive(true);
+		WheelList3[SelectedWheels - 1].SetActive(true);
+		WheelList4[SelectedWheels - 1].SetActive(true);
 		for (int i = 1; i <= 4; i++)
 		{
 			CurrentWheel = null;
-			if (i == 1) CurrentWheel = WheelList1[SelectedWheels ];
-			if (i == 2) CurrentWheel = WheelList2[SelectedWheels ];
-			if (i == 3) CurrentWheel = WheelList3[SelectedWheels ];
-			if (i == 4) CurrentWheel = WheelList4[SelectedWheels ];
+			if (i == 1) CurrentWheel = WheelList1[SelectedWheels - 1];
+			if (i == 2) CurrentWheel = WheelList2[SelectedWheels - 1];
+			if (i == 3) CurrentWheel = WheelList3[SelectedWheels - 1];
+			if (i == 4) CurrentWheel = WheelList4[SelectedWheels - 1];
 
 			CurrentWheel.GetComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/Wheel_" + SelectedWheelsColor);
 			CurrentWheel.GetComponent<RenderCubemapReflection>().enabled = true;

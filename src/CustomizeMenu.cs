@@ -1276,6 +1276,7 @@ public class CustomizeMenu : MonoBehaviour
 						DecalMenuActive = false;
 			
 						EditPaint = true;
+						EditCar = false;
 			
 						SelectedBody = 1;
 						SetIcons ("btnpaint", 0, "btnpaint");
@@ -1304,6 +1305,7 @@ public class CustomizeMenu : MonoBehaviour
 						WheelMenu.SetActive (true);
 
 						EditWheels = true;
+						EditCar = false;
 			
 						SetIcons ("btnwheel", 0, "btnwheel");
 			
@@ -1317,6 +1319,7 @@ public class CustomizeMenu : MonoBehaviour
 						WheelMenu.SetActive (true);
 	
 						EditWheels = true;
+						EditCar = false;
 			
 			SetIcons ("btnpaint", 0, "btnpaint");
 			
@@ -1334,6 +1337,7 @@ public class CustomizeMenu : MonoBehaviour
 
 						
 						EditGlass = true;
+						EditCar = false;
 			
 						SetIcons ("btnglass", 0, "btnglass");
 			
@@ -1348,6 +1352,7 @@ public class CustomizeMenu : MonoBehaviour
 						NeonMenuActive = true;
 						
 						EditGlass = true;
+						EditCar = false;
 			
 						SetIcons ("btnneon", 0, "btnneon");
 			

@@ -11,8 +11,12 @@ public class LoadMaster : MonoBehaviour {
 
 	int testInt;
 	void Awake(){
-		// Each Awake replaces the static instance, and the overlay methods always act on that
-		// latest instance.
+		// The first loader stays the instance, and the overlay methods always act on it. A copy
+		// that comes with a reloaded scene is dropped.
+		if(instance != null && instance != this){
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad(instance);
 		StartCoroutine(ShowAdStartup());

@@ -39,14 +39,19 @@ public class MainScript : MonoBehaviour
 	[HideInInspector]
 	public bool StartRaceWhenEnterScene;
 
+	// The first main object is the one kept; Find could answer with either copy.
+	static MainScript Instance;
+
 	void Awake ()
 	{
 		// The object survives scene loads. PauseMenu and MobileControls look it up by the name
 		// "MainObject", so a copy loaded with a new scene is destroyed.
 		DontDestroyOnLoad (gameObject);
 
-		if (GameObject.Find ("MainObject") != null && GameObject.Find ("MainObject") != gameObject) {
+		if (Instance != null && Instance != this) {
 			Destroy (gameObject);
+		} else {
+			Instance = this;
 		}		
 	}
 

@@ -157,6 +157,8 @@ public class MobileControls : MonoBehaviour
 			// listed wins.
 			if (tch1.phase == TouchPhase.Began) {
 				SteeringWheelTouchID = tch1.fingerId;
+				// The grab spot is the angle to turn from, so a new grab does not jump the wheel.
+				wheelOldAngle = (Vector2.Angle (Vector2.up, (new Vector3 (tch1.position.x - wheelCenter.x, tch1.position.y - wheelCenter.y, 0f))));
 			}
 		}
 	}

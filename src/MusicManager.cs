@@ -11,6 +11,9 @@ public class MusicManager : MonoBehaviour
 	public AudioSource MenuMusicSource;
 	public AudioSource GameMusicSource;
 
+	// The first manager is the one kept; Find could answer with either copy.
+	static MusicManager Instance;
+
 	void Awake ()
 	{
 		DontDestroyOnLoad (MenuMusicSource);
@@ -18,8 +21,10 @@ public class MusicManager : MonoBehaviour
 		DontDestroyOnLoad (gameObject);
 
 		
-		if (GameObject.Find ("MusicManager") != null && GameObject.Find ("MusicManager") != gameObject) {
+		if (Instance != null && Instance != this) {
 			Destroy (gameObject);
+		} else {
+			Instance = this;
 		}		
 	}
 

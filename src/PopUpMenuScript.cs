@@ -980,11 +980,12 @@ public class PopUpMenuScript : MonoBehaviour
                 FinTex.mainTexture = GetType().GetField("FinishedPos_" + MS.PlayerCarController.RacePosition + "_Text").GetValue(this) as Texture2D;
             }
             // Failing with no wins ends the championship at once and places the player randomly
-            // 5th-8th.
+            // 5th-8th, with that place's image.
             if (Vars.Failed && Vars.Ch_RacesWon == 0)
             {
                 Vars.CH_AtRace = Vars.CH_TotalRaces;
                 MS.PlayerCarController.RacePosition = Mathf.FloorToInt(Random.Range(5, 9));
+                FinTex.mainTexture = GetType().GetField("FinishedPos_" + MS.PlayerCarController.RacePosition + "_Text").GetValue(this) as Texture2D;
             }
             if (Vars.RaceClass == "E")
             {

@@ -67,6 +67,7 @@ public class WheelOfFortune : MonoBehaviour {
 	GameObject SpinsLeftTXT;
 	GameObject WinTXT;
 	Camera MyCam;
+	bool Clicked = false;
 
 	void Start () {
 		WheelOfFortuneSource = SetUpEngineAudioSource(WheelOfFortuneSound);
@@ -201,6 +202,14 @@ public class WheelOfFortune : MonoBehaviour {
 		CheckForSpin();
 	}
 	
+	// A click is kept until the next fixed step takes it, as a frame may hold several steps or
+	// none.
+	void Update () {
+		if (Input.GetMouseButtonDown(0)) {
+			Clicked = true;
+		}
+	}
+
 	void FixedUpdate () {
 		// After a stop, stars blink every 0.25 s for just over 6 s.
 		if (Finished) {
@@ -239,11 +248,13 @@ public class WheelOfFortune : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 		Ray ray = MyCam.ScreenPointToRay(Input.mousePosition);
 		
-		if (Input.GetMouseButtonDown(0)){
+		if (Clicked){
+			Clicked = false;
 			if (Physics.Raycast(ray, out hit)) {
 				Debug.Log(hit.transform.name);
 
-				if (hit.transform.name == "SpinNow_Btn") {
+				// A tap while the wheel turns is ignored, so each spin stops and pays.
+				if (hit.transform.name == "SpinNow_Btn" && !Spinning) {
 					CheckForSpin();
 					
 					if (AllowSpin) {

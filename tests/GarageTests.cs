@@ -229,9 +229,12 @@ namespace Game.Tests
 			using (Play p = new Play (null, 3)) {
 				p.ToGarage ().Do ("tap WOF_Btn", "wait 1");
 				Assert.Equal ("2", p.Label ("SpinsLeft"));
-				p.Do ("tap SpinNow_Btn");
+				p.Do ("tap SpinNow_Btn", "wait 0.02");
 				Assert.Equal ("1", p.Label ("SpinsLeft"));
-				p.Do ("wait 25");
+				// A tap while the wheel turns uses no spin, and the turning spin still pays.
+				p.Do ("wait 1", "tap SpinNow_Btn", "wait 0.02");
+				Assert.Equal ("1", p.Label ("SpinsLeft"));
+				p.Do ("wait 24");
 				// The prize is the one shown on the piece lit where the wheel stopped.
 				string won = null;
 				for (int i = 1; i <= 10; i++) {

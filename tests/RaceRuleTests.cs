@@ -256,6 +256,7 @@ namespace Game.Tests
 				p.Do ("wait 1");
 				int[] prizes = { 4840, 3630, 2420, 1210 };
 				Assert.InRange (p.Car.RacePosition, 5, 8);
+				Assert.Equal ("FinishedPos_" + p.Car.RacePosition + "_Text", p.Get<UITexture> ("FinTex").mainTexture.name);
 				Assert.Equal (prizes [p.Car.RacePosition - 5], p.Vars.Money);
 				Assert.Equal (Shown (p.Vars.Money), p.Label ("Leaderboard_21"));
 				Assert.Equal ("Championship over!", p.Label ("Title"));
@@ -282,6 +283,10 @@ namespace Game.Tests
 				Assert.InRange (p.Main.PlayerCar.transform.eulerAngles.y, 1f, 90f);
 
 				p.Do ("release SteeringWheel", "wait 0.5");
+				Assert.Equal (0f, mc.wheelAngleScaledToOne);
+
+				// Grabbed again at another spot, it turns only as the finger moves from there.
+				p.Do ("touch 0 150 40 Began", "press SteeringWheel", "wait 0.02");
 				Assert.Equal (0f, mc.wheelAngleScaledToOne);
 				Clean ();
 			}

@@ -152,8 +152,15 @@ namespace Game.Tests
 		public void Job14_Nitro ()
 		{
 			using (Play p = new Play ()) {
+				// The nitro key in the garage leaves the car on the stand alone.
+				p.ToGarage ();
+				float standTorque = Garage.Car (p).GetComponent<CarControllerV2> ().EngineTorque;
+				p.Do ("key LeftAlt");
+				Assert.Equal (standTorque, Garage.Car (p).GetComponent<CarControllerV2> ().EngineTorque);
+				Assert.Empty (EngineLoop.Exceptions);
+
 				// The garage's first visit saves the car; then it gets nitro level 2: two seconds.
-				p.ToLevelSelect ();
+				p.Do ("tap SelectPlay", "wait 1");
 				PlayerPrefs.SetInt ("Car_1Nitro", 2);
 				p.StartRace ("StartSingleRaceSprint").Drive ();
 				CarControllerV2 drive = p.Main.PlayerCarControllerV2;
@@ -328,7 +335,8 @@ namespace Game.Tests
 				Material[] body = car.Body.GetComponent<MeshRenderer> ().materials;
 				Assert.Equal ("Body_" + car.SelectedPaint, body [car.BodyShaderNum].name);
 				Assert.Equal ("Glass_" + car.SelectedGlass, body [car.GlassShaderNum].name);
-				Assert.Equal ("Car_1_" + car.SelectedDecals.ToString ("00"), body [car.BodyShaderNum].GetTexture ("_DecalMap").name);
+				// Decal n is slot n - 1, as the garage shows it.
+				Assert.Equal ("Car_1_" + (car.SelectedDecals - 1).ToString ("00"), body [car.BodyShaderNum].GetTexture ("_DecalMap").name);
 				for (int i = 1; i <= 4; i++) {
 					MeshRenderer neon = car.transform.Find ("NeonLight_" + i).GetComponent<MeshRenderer> ();
 					Assert.True (neon.enabled);
