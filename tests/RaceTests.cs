@@ -157,7 +157,7 @@ namespace Game.Tests
 				float standTorque = Garage.Car (p).GetComponent<CarControllerV2> ().EngineTorque;
 				p.Do ("key LeftAlt");
 				Assert.Equal (standTorque, Garage.Car (p).GetComponent<CarControllerV2> ().EngineTorque);
-				Assert.Empty (EngineLoop.Exceptions);
+				Clean ();
 
 				// The garage's first visit saves the car; then it gets nitro level 2: two seconds.
 				p.Do ("tap SelectPlay", "wait 1");
