@@ -62,11 +62,11 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>One test a garage job (2 to 10), with the commands a player types.</summary>
+	/// <summary>One test a garage job, with the commands a player types.</summary>
 	public class GarageTests
 	{
 		[Fact]
-		public void Job2_BrowseAndBuyCars ()
+		public void BrowseAndBuyCars ()
 		{
 			using (Play p = Garage.Saved ("Money=25000 ClassesUnlocked=2")) {
 				p.ToGarage ().Do ("tap SelectCarMenu", "tap NextCar", "wait 0.1");
@@ -102,7 +102,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job3_CustomiseACar ()
+		public void CustomiseACar ()
 		{
 			using (Play p = Garage.Saved ("Money=2000")) {
 				p.ToGarage ().Do ("tap SelectPaintMenu", "tap Icon_Right", "tap Icon_5");
@@ -130,7 +130,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job4_Upgrades ()
+		public void Upgrades ()
 		{
 			using (Play p = Garage.Saved ("Money=3000")) {
 				p.ToGarage ();
@@ -159,7 +159,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job5_PlayerName ()
+		public void PlayerName ()
 		{
 			using (Play p = Garage.Saved ("PlayerNameUnlocked=1")) {
 				p.ToGarage ().Do ("type ChangeNameButton Alex", "tap SelectPlay", "wait 1");
@@ -179,7 +179,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job6_RatingPrompt ()
+		public void RatingPrompt ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ();
@@ -201,7 +201,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job7_CoinShop ()
+		public void CoinShop ()
 		{
 			using (Play p = Garage.Saved ("Money=1500 ChampionshipTickets=2")) {
 				p.ToGarage ().Do ("tap Shop_btn", "wait 0.1");
@@ -224,7 +224,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job8_WheelOfFortune ()
+		public void WheelOfFortune ()
 		{
 			using (Play p = new Play (null, 3)) {
 				p.ToGarage ().Do ("tap WOF_Btn", "wait 1");
@@ -255,7 +255,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job9_LevelSelect ()
+		public void LevelSelect ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ().Do ("tap SelectPlay", "wait 1");
@@ -274,7 +274,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job10_TicketShop ()
+		public void TicketShop ()
 		{
 			using (Play p = Garage.Saved ("Money=6000")) {
 				p.ToGarage ().Do ("tap SelectPlay", "wait 1", "tap StartChampionship", "wait 0.1");
@@ -292,7 +292,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job17_GarageCameraOrbit ()
+		public void GarageCameraOrbit ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ().Do ("wait 2");

@@ -15,7 +15,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job1_MainMenu ()
+		public void MainMenu ()
 		{
 			using (Play p = new Play ()) {
 				p.Do ("wait 3", "tap MoreGames");
@@ -37,7 +37,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job11_Race ()
+		public void Race ()
 		{
 			using (Play p = new Play ()) {
 				p.ToLevelSelect ().StartRace ("StartSingleRaceSprint");
@@ -73,7 +73,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job12_Results ()
+		public void Results ()
 		{
 			using (Play p = new Play ()) {
 				p.Vars.ChampionshipTickets = 1;
@@ -122,7 +122,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job13_Pause ()
+		public void Pause ()
 		{
 			using (Play p = new Play ()) {
 				p.Vars.ChampionshipTickets = 1;
@@ -149,7 +149,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job14_Nitro ()
+		public void Nitro ()
 		{
 			using (Play p = new Play ()) {
 				// The nitro key in the garage leaves the car on the stand alone.
@@ -183,7 +183,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job15_SavedProgress ()
+		public void SavedProgress ()
 		{
 			string save;
 			using (Play p = new Play ()) {
@@ -219,7 +219,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job16_Music ()
+		public void Music ()
 		{
 			using (Play p = new Play ()) {
 				p.Do ("wait 1");
@@ -246,7 +246,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job18_Ads ()
+		public void Ads ()
 		{
 			using (Play p = new Play ()) {
 				p.ToLevelSelect ();
@@ -273,7 +273,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job19_HouseAd ()
+		public void HouseAd ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ();
@@ -288,7 +288,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job20_Push ()
+		public void Push ()
 		{
 			using (Play p = new Play ()) {
 				p.Do ("wait 1");
@@ -304,7 +304,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job21_TrackAverages ()
+		public void TrackAverages ()
 		{
 			Environment.SetEnvironmentVariable ("TRACK_AVERAGE_MODE", "1");
 			try {
@@ -324,7 +324,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job22_RandomCarLook ()
+		public void RandomCarLook ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ();
@@ -352,7 +352,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Job23_RigidbodyRemover ()
+		public void RigidbodyRemover ()
 		{
 			using (Play p = new Play ()) {
 				p.ToGarage ();
@@ -366,9 +366,9 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Issue 6: the last race of a season, won on points, unlocks a class and gives a ticket and a spin.</summary>
+		/// <summary>The last race of a season, won on points, unlocks a class and gives a ticket and a spin.</summary>
 		[Fact]
-		public void Issue6_SeasonWonOnPointsAtItsLastRace ()
+		public void SeasonWonOnPointsAtItsLastRace ()
 		{
 			using (Play p = new Play ()) {
 				p.ToLevelSelect ();
@@ -386,9 +386,9 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Issue 6: a new championship sets its own rival count.</summary>
+		/// <summary>A new championship sets its own rival count.</summary>
 		[Fact]
-		public void Issue6_ChampionshipStartSetsItsRivalCount ()
+		public void ChampionshipStartSetsItsRivalCount ()
 		{
 			using (Play p = new Play ()) {
 				p.Vars.ChampionshipTickets = 1;
