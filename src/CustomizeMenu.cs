@@ -1546,7 +1546,7 @@ public class CustomizeMenu : MonoBehaviour
 
 				// Buying a car needs both the money and the car's class to be unlocked; otherwise
 				// the no-money popup opens.
-				if ((int)Vars.Money >= (int)this.GetType ().GetField ("Car_Cost_" + SelectedCar).GetValue (this) && Vars.ClassesUnlocked >= TempCar.GetComponent<CarUserControl> ().ClassInt) {
+				if (Vars.Money >= (int)this.GetType ().GetField ("Car_Cost_" + SelectedCar).GetValue (this) && Vars.ClassesUnlocked >= TempCar.GetComponent<CarUserControl> ().ClassInt) {
 						BuySoundSource.PlayOneShot (BuySound);
 						// Money is taken only after the unlock, and the game is saved right after,
 						// so the purchase persists even if the scene is left next.

@@ -90,7 +90,7 @@ public class LoadingScreen : MonoBehaviour {
 	public void OpenClose(int num){
 		// Random.Range with ints excludes the upper bound, giving 1 to 10. The chosen number must
 		// match a Hint_ field name, or GetField returns null and this throws.
-		HintText.text = (string)this.GetType().GetField("Hint_" + Mathf.FloorToInt(Random.Range(1, 11))).GetValue(this);
+		HintText.text = (string)this.GetType().GetField("Hint_" + Random.Range(1, 11)).GetValue(this);
 		Closing = false;
 		Opening = false;
 		FadeLine = false;

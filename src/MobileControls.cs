@@ -20,7 +20,7 @@ public class MobileControls : MonoBehaviour
 	public float wheelAngleMax = 500f;
 	public float speedRotateBack = 1000f;
 
-	private UnityEngine.Vector3 wheelCenter;
+	private Vector3 wheelCenter;
 	private float wheelAngle;
 	private float wheelOldAngle;
 	private bool isReset;
@@ -37,7 +37,7 @@ public class MobileControls : MonoBehaviour
 	{
 		// The screen centre is cached once. If the wheel widget moves later, angles use the old
 		// centre.
-		wheelCenter = (Vector3)(UIcam.WorldToScreenPoint (NGUIwheel.GetComponent<UIWidget> ().worldCenter));		
+		wheelCenter = UIcam.WorldToScreenPoint (NGUIwheel.GetComponent<UIWidget> ().worldCenter);		
 	}
 
 	public void CheckSteering ()
@@ -57,7 +57,7 @@ public class MobileControls : MonoBehaviour
 				// With no match, Tend keeps its last position.
 				foreach (Touch tch in Input.touches) {
 					if (tch.fingerId == SteeringWheelTouchID) {
-						Tend = (Vector3)tch.position;
+						Tend = tch.position;
 					}
 				}
 				NotOnWheel = false;

@@ -320,7 +320,7 @@ public class PopUpLevelSelect : MonoBehaviour {
 			Vars.RaceType = 1;
 			// The int overload of Random.Range excludes its upper bound, so this picks tracks 1 to
 			// 23 and never 24.
-			Vars.CurrentLevel = Mathf.FloorToInt (Random.Range (1, 24));
+			Vars.CurrentLevel = Random.Range (1, 24);
 			MS.StartRaceWhenEnterScene = true;
 			
 			//Take a championship ticket away and set Has Championship
@@ -362,7 +362,7 @@ public class PopUpLevelSelect : MonoBehaviour {
 			Vars.RaceType = 1;
 			// Season races pick a random track from 1 to 23, whatever track is centred in the
 			// scroll view.
-			Vars.CurrentLevel = Mathf.FloorToInt (Random.Range (1, 24));
+			Vars.CurrentLevel = Random.Range (1, 24);
 			MS.StartRaceWhenEnterScene = true;
 			
 			//Check if it's a new season and set all relevant variables back to default

@@ -265,7 +265,7 @@ public class PopUpMenuScript : MonoBehaviour
             // is overwritten with the prize total further down.
             if (Vars.CH_AtRace >= Vars.CH_TotalRaces)
             {
-                Leaderboard_1.text = Vars.PlayerName.ToString();
+                Leaderboard_1.text = Vars.PlayerName;
             }
             else
             {
@@ -275,13 +275,13 @@ public class PopUpMenuScript : MonoBehaviour
                 {
                     Leaderboard_1.text = AiList[0].Name;
                     Leaderboard_21.text = string.Format("{0:#0}:{1:00}.{2:00}", Mathf.Floor(AiList[0].AI[MS.FinalCheckpoint - 1] / 60), (Mathf.Floor(AiList[0].AI[MS.FinalCheckpoint - 1]) % 60), Mathf.Floor((AiList[0].AI[MS.FinalCheckpoint - 1] * 100) % 100));
-                    Leaderboard_2.text = Vars.PlayerName.ToString();
+                    Leaderboard_2.text = Vars.PlayerName;
                     Leaderboard_22.text = string.Format("{0:#0}:{1:00}.{2:00}", Mathf.Floor(MS.PlayerCarController.RaceTime / 60), (Mathf.Floor(MS.PlayerCarController.RaceTime) % 60), Mathf.Floor((MS.PlayerCarController.RaceTime * 100) % 100));
                     FinTex.mainTexture = GetType().GetField("FinishedPos_2" + "_Text").GetValue(this) as Texture2D;
                 }
                 else
                 {
-                    Leaderboard_1.text = Vars.PlayerName.ToString();
+                    Leaderboard_1.text = Vars.PlayerName;
                     Leaderboard_21.text = string.Format("{0:#0}:{1:00}.{2:00}", Mathf.Floor(MS.PlayerCarController.RaceTime / 60), (Mathf.Floor(MS.PlayerCarController.RaceTime) % 60), Mathf.Floor((MS.PlayerCarController.RaceTime * 100) % 100));
                     Leaderboard_2.text = AiList[1].Name;
                     Leaderboard_22.text = string.Format("{0:#0}:{1:00}.{2:00}", Mathf.Floor(AiList[1].AI[MS.FinalCheckpoint - 1] / 60), (Mathf.Floor(AiList[1].AI[MS.FinalCheckpoint - 1]) % 60), Mathf.Floor((AiList[1].AI[MS.FinalCheckpoint - 1] * 100) % 100));
@@ -533,7 +533,7 @@ public class PopUpMenuScript : MonoBehaviour
         // excludes the maximum, so the result is 1..23.
         Vars.GameMode = 3;
         Vars.RaceType = 1;
-        Vars.CurrentLevel = Mathf.FloorToInt(Random.Range(1, 24));
+        Vars.CurrentLevel = Random.Range(1, 24);
         // Makes the race start as soon as the scene loads.
         MS.StartRaceWhenEnterScene = true;
         PlayerPrefs.SetInt("LoadSceneNumber", 5);
@@ -965,7 +965,7 @@ public class PopUpMenuScript : MonoBehaviour
                 // position is left as it was.
                 if (Vars.Ch_RacesWon == 1)
                 {
-                    MS.PlayerCarController.RacePosition = Mathf.FloorToInt(Random.Range(3, 5));
+                    MS.PlayerCarController.RacePosition = Random.Range(3, 5);
                 }
                 if (Vars.Ch_RacesWon == 2)
                 {
@@ -984,7 +984,7 @@ public class PopUpMenuScript : MonoBehaviour
             if (Vars.Failed && Vars.Ch_RacesWon == 0)
             {
                 Vars.CH_AtRace = Vars.CH_TotalRaces;
-                MS.PlayerCarController.RacePosition = Mathf.FloorToInt(Random.Range(5, 9));
+                MS.PlayerCarController.RacePosition = Random.Range(5, 9);
                 FinTex.mainTexture = GetType().GetField("FinishedPos_" + MS.PlayerCarController.RacePosition + "_Text").GetValue(this) as Texture2D;
             }
             if (Vars.RaceClass == "E")
