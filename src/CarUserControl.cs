@@ -507,9 +507,6 @@ public void DeactivateWheels()
 
 	public void SaveCar()
 	{
-		
-		int i;
-
 		PlayerPrefs.SetInt("Car_" + CarID + "SelectedPaint", SelectedPaint);
 		PlayerPrefs.SetInt("Car_" + CarID + "SelectedDecals", SelectedDecals);
 		PlayerPrefs.SetInt("Car_" + CarID + "SelectedWheels", SelectedWheels);
@@ -519,35 +516,29 @@ public void DeactivateWheels()
 		
 		SaveUpgrades();
 		
-		i = 1;
-		for (; i <= 10; i++)
+		for (int i = 1; i <= 10; i++)
 		{
 			// Keys have no separator between id and name, as in "Car_3Bought_Paint_1". The loop
 			// bounds must match the field counts: 10, 14, 14, 10, 10 and 10.
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_Paint_" + i, (bool)GetType().GetField("Bought_Paint_" + i).GetValue(this) ? 1 : 0);
 		}
-		i = 1;
-		for (; i <= 14; i++)
+		for (int i = 1; i <= 14; i++)
 		{
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_Decals_" + i, (bool)GetType().GetField("Bought_Decals_" + i).GetValue(this) ? 1 : 0);
 		}
-		i = 1;
-		for (; i <= 14; i++)
+		for (int i = 1; i <= 14; i++)
 		{
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_Wheels_" + i, (bool)GetType().GetField("Bought_Wheels_" + i).GetValue(this) ? 1 : 0);
 		}
-		i = 1;
-		for (; i <= 10; i++)
+		for (int i = 1; i <= 10; i++)
 		{
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_WheelsColor_" + i, (bool)GetType().GetField("Bought_WheelsColor_" + i).GetValue(this) ? 1 : 0);
 		}
-		i = 1;
-		for (; i <= 10; i++)
+		for (int i = 1; i <= 10; i++)
 		{
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_Glass_" + i, (bool)GetType().GetField("Bought_Glass_" + i).GetValue(this) ? 1 : 0);
 		}
-		i = 1;
-		for (; i <= 10; i++)
+		for (int i = 1; i <= 10; i++)
 		{
 			PlayerPrefs.SetInt("Car_" + CarID + "Bought_Neon_" + i, (bool)GetType().GetField("Bought_Neon_" + i).GetValue(this) ? 1 : 0);
 		}

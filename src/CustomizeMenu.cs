@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 public class CustomizeMenu : MonoBehaviour
 {
@@ -453,9 +452,6 @@ public class CustomizeMenu : MonoBehaviour
 										// reward this button requests; the rewarded buttons use 1,
 										// 2 and 3.
 										PlayerPrefs.SetInt ("SupersonicReward", 3);
-
-										Dictionary<string,object> parameters = new Dictionary<string,object> ();
-										parameters.Add ("useClientSideCallbacks", "true");
 								}
 
 								if (hit.transform.name == "RewardAdsButton") {
@@ -1384,7 +1380,6 @@ public class CustomizeMenu : MonoBehaviour
 		public void SetIcons (string men, int dir, string adi, bool Reset = false)
 		{
 				int i = 0;
-				int i2 = 0;
 
 				// Only the known prefixes, or a reset with a non-blank adi, run the loop.
 				// SetupMenus resets with empty strings, so that reset does nothing here.
@@ -1416,8 +1411,7 @@ public class CustomizeMenu : MonoBehaviour
 					// Reads the index this slot shows now from its texture name, using the same
 					// two-digit-then-one-digit rule as the click handler. Paging is always
 					// relative to what is on screen.
-					if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out i2)) {
-											i = i2;
+					if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out i)) {
 					} else {
 											i = int.Parse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
 									}
@@ -1850,8 +1844,6 @@ public class CustomizeMenu : MonoBehaviour
 
 		public void ChangePaint (int num)
 		{
-				int TotalAmmountOfPaints = TotalPaintAmmount;
-
 				// Paint sets the selection before the bought check, unlike the other Change*
 				// methods. Both happen before the wrap.
 				TempCar.GetComponent<CarUserControl>().SelectedPaint = num;
@@ -1866,12 +1858,12 @@ public class CustomizeMenu : MonoBehaviour
 				}
 
 		
-				if (TempCar.GetComponent<CarUserControl>().SelectedPaint > TotalAmmountOfPaints) {
+				if (TempCar.GetComponent<CarUserControl>().SelectedPaint > TotalPaintAmmount) {
 						TempCar.GetComponent<CarUserControl>().SelectedPaint = 1;
 				}
 		
 				if (TempCar.GetComponent<CarUserControl>().SelectedPaint < 1) {
-						TempCar.GetComponent<CarUserControl>().SelectedPaint = TotalAmmountOfPaints;
+						TempCar.GetComponent<CarUserControl>().SelectedPaint = TotalPaintAmmount;
 				}
 	
 				TempCar.GetComponent<CarUserControl>().SetCarCustomization ();
@@ -1883,7 +1875,6 @@ public class CustomizeMenu : MonoBehaviour
 		public void ChangeWheelColor (int num)
 		{
 				// Wheel colours use the paint count as their range.
-				int TotalAmmountOfPaints = TotalPaintAmmount;
 		
 
 
@@ -1899,12 +1890,12 @@ public class CustomizeMenu : MonoBehaviour
 		
 				TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = num;
 		
-				if (TempCar.GetComponent<CarUserControl>().SelectedWheelsColor > TotalAmmountOfPaints) {
+				if (TempCar.GetComponent<CarUserControl>().SelectedWheelsColor > TotalPaintAmmount) {
 						TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = 1;
 				}
 		
 				if (TempCar.GetComponent<CarUserControl>().SelectedWheelsColor < 1) {
-						TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = TotalAmmountOfPaints;
+						TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = TotalPaintAmmount;
 				}
 	
 				TempCar.GetComponent<CarUserControl>().SetCarCustomization ();
@@ -1915,8 +1906,6 @@ public class CustomizeMenu : MonoBehaviour
 
 		public void ChangeGlass (int num)
 		{
-				int TotalAmmountOfGlass = TotalGlassAmmount;
-		
 				if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Glass_"+num).GetValue(TempCar.GetComponent<CarUserControl>())) {
 				//Set icon
 				Icon_Unlock.SetActive (false);
@@ -1928,12 +1917,12 @@ public class CustomizeMenu : MonoBehaviour
 		
 				TempCar.GetComponent<CarUserControl>().SelectedGlass = num;
 		
-				if (TempCar.GetComponent<CarUserControl>().SelectedGlass > TotalAmmountOfGlass) {
+				if (TempCar.GetComponent<CarUserControl>().SelectedGlass > TotalGlassAmmount) {
 						TempCar.GetComponent<CarUserControl>().SelectedGlass = 1;
 				}
 		
 				if (TempCar.GetComponent<CarUserControl>().SelectedGlass < 1) {
-						TempCar.GetComponent<CarUserControl>().SelectedGlass = TotalAmmountOfGlass;
+						TempCar.GetComponent<CarUserControl>().SelectedGlass = TotalGlassAmmount;
 				}
 	
 				TempCar.GetComponent<CarUserControl>().SetCarCustomization ();
@@ -1944,8 +1933,6 @@ public class CustomizeMenu : MonoBehaviour
 
 		public void ChangeNeon (int num)
 		{
-				int TotalAmmountOfNeon = TotalNeonAmmount;
-
 				if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Neon_"+num).GetValue(TempCar.GetComponent<CarUserControl>())) {
 				//Set icon
 				Icon_Unlock.SetActive (false);
@@ -1957,12 +1944,12 @@ public class CustomizeMenu : MonoBehaviour
 		
 				TempCar.GetComponent<CarUserControl>().SelectedNeon = num;
 		
-				if (TempCar.GetComponent<CarUserControl>().SelectedNeon > TotalAmmountOfNeon) {
+				if (TempCar.GetComponent<CarUserControl>().SelectedNeon > TotalNeonAmmount) {
 						TempCar.GetComponent<CarUserControl>().SelectedNeon = 1;
 				}
 		
 				if (TempCar.GetComponent<CarUserControl>().SelectedNeon < 1) {
-						TempCar.GetComponent<CarUserControl>().SelectedNeon = TotalAmmountOfNeon;
+						TempCar.GetComponent<CarUserControl>().SelectedNeon = TotalNeonAmmount;
 				}
 	
 				TempCar.GetComponent<CarUserControl>().SetCarCustomization ();
@@ -2036,9 +2023,7 @@ public class CustomizeMenu : MonoBehaviour
 				for (int i = 1; i <= 5; i++) {
 						GameObject AdIcon = (GameObject)this.GetType ().GetField ("Icon_" + i).GetValue (this);
 			int b;
-			int bna;
-			if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out bna)) {
-				b = bna;
+			if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out b)) {
 			} else {
 				b = int.Parse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
 			}

@@ -69,7 +69,7 @@ public class MainScript : MonoBehaviour
 	{
 	
 		// The prefab path is built from the level number, e.g. level 3 loads "Levels/Track_3".
-		GameObject TempTrack = (GameObject)Instantiate (Resources.Load ("Levels/" + "Track_" + Vars.CurrentLevel, typeof(GameObject)));
+		Instantiate (Resources.Load ("Levels/" + "Track_" + Vars.CurrentLevel, typeof(GameObject)));
 		GameObject[] temp = GameObject.FindGameObjectsWithTag ("CheckPointCount");
 		// CheckTime and each rival's AI list are indexed at FinalCheckpoint - 1, so a track needs
 		// at least one tagged object and lists at least this long. With zero tags the index is -1
@@ -118,7 +118,7 @@ public class MainScript : MonoBehaviour
             // The label starts at last place, e.g. 5 rivals shows "6/6".
             PlayerPosLabel.text = "" + (AiAmmount + 1) + "/" + (AiAmmount + 1);
 
-            GameObject SpawnPop = (GameObject)Instantiate(Resources.Load("Menus/" + "POP_CONTROLS", typeof(GameObject)));
+            Instantiate(Resources.Load("Menus/" + "POP_CONTROLS", typeof(GameObject)));
         }
     }
 
@@ -243,7 +243,7 @@ public class MainScript : MonoBehaviour
 		GameObject.Find ("CarCameraPrefab").GetComponent<AutoCam> ().SetTarget (null);
 
 		if (GameMode == 1) {
-			GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_SR", typeof(GameObject)));
+			Instantiate (Resources.Load ("Menus/" + "POP_SR", typeof(GameObject)));
 		}
 	}
 
@@ -525,13 +525,13 @@ public class MainScript : MonoBehaviour
 		}
 
 		if (GameMode == 1) {
-			GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_SR", typeof(GameObject)));
+			Instantiate (Resources.Load ("Menus/" + "POP_SR", typeof(GameObject)));
 		} else if (GameMode == 2) {
 			Vars.S_AtRace++;
 			if (Vars.S_AtRace < Vars.S_TotalRaces) {
-				GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_SE", typeof(GameObject)));
+				Instantiate (Resources.Load ("Menus/" + "POP_SE", typeof(GameObject)));
 			} else {
-				GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_SEF", typeof(GameObject)));
+				Instantiate (Resources.Load ("Menus/" + "POP_SEF", typeof(GameObject)));
 			}
 		} else if (GameMode == 3) {
 			if (PlayerCarController.RacePosition == 1) {
@@ -539,9 +539,9 @@ public class MainScript : MonoBehaviour
 			}
 			Vars.CH_AtRace++;
 			if (Vars.CH_AtRace < Vars.CH_TotalRaces) {
-				GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_CH", typeof(GameObject)));
+				Instantiate (Resources.Load ("Menus/" + "POP_CH", typeof(GameObject)));
 			} else {
-				GameObject SpawnPop = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_CHF", typeof(GameObject)));
+				Instantiate (Resources.Load ("Menus/" + "POP_CHF", typeof(GameObject)));
 			}
 		}
 

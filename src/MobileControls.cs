@@ -114,7 +114,7 @@ public class MobileControls : MonoBehaviour
 			Vars.PopOpen = false;
 			Destroy (GameObject.Find ("POP_PAUSE(Clone)"));
 		} else {
-			GameObject PausePopRef = (GameObject)Instantiate (Resources.Load ("Menus/" + "POP_PAUSE", typeof(GameObject)));
+			Instantiate (Resources.Load ("Menus/" + "POP_PAUSE", typeof(GameObject)));
 		}
 	}
 

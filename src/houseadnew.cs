@@ -87,7 +87,6 @@ public class houseadnew : MonoBehaviour
 		
 		
 		
-		float ratioscale=1f;
 		
 		
 		
@@ -95,7 +94,6 @@ public class houseadnew : MonoBehaviour
 		newObjectHeight = bheight;
 		
 		
-		Vector3 scale = new Vector3(Screen.width / 800, Screen.height / 600, 1);
 		
 		
 		loadedinfo =true;	
