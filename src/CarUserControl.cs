@@ -139,7 +139,7 @@ public class CarUserControl : MonoBehaviour
 	public GameObject TempLight;
 	public bool FirstSave = false;
 	// textures
-	private Texture2D[] TPCD;
+	private Texture2D[] LoadedDecals;
 	public Cubemap StaticWheelCubemap;
 	// Forklift animation
 	private bool ForkLift_Up = false;
@@ -367,16 +367,16 @@ public class CarUserControl : MonoBehaviour
         Debug.Log("DECAL ID FOR SEARCHING: " + TCarID);
 		 // Loads every texture under Decals/Car_<id>. The id therefore has to be resolved before
 		 // this is called.
-		 TPCD = Resources.LoadAll<Texture2D>("Decals/Car_" + TCarID);
+		 LoadedDecals = Resources.LoadAll<Texture2D>("Decals/Car_" + TCarID);
 		TempCarDecals = new Texture2D[14];
 		// Slot 0 takes the first loaded texture whatever its name. If the folder holds no
 		// textures, this index throws before the loop runs.
-		TempCarDecals[0] = TPCD[0];
-		for (int i = 0; i < TPCD.Length; i++)
+		TempCarDecals[0] = LoadedDecals[0];
+		for (int i = 0; i < LoadedDecals.Length; i++)
 		{
 			// Decal textures must end their names in two digits, which pick the slot. "..._07"
 			// goes to slot 7. Only 00 to 13 fit the 14-slot array.
-			TempCarDecals[int.Parse(TPCD[i].name.Substring(TPCD[i].name.Length - 2))] = TPCD[i];
+			TempCarDecals[int.Parse(LoadedDecals[i].name.Substring(LoadedDecals[i].name.Length - 2))] = LoadedDecals[i];
 		}
 	}
 
@@ -745,7 +745,7 @@ public void DeactivateWheels()
 		// Random.Range with ints excludes the upper bound, so this picks 1 to 10.
 		SelectedPaint = Random.Range(1, 11);
 		// This picks from 1 up to one less than the number of loaded decal textures.
-		SelectedDecals = Random.Range(1, TPCD.Length);
+		SelectedDecals = Random.Range(1, LoadedDecals.Length);
 		// This picks 1 to 13.
 		SelectedWheels = Random.Range(1, 14);
 		SelectedWheelsColor =	Random.Range(1, 11);
@@ -787,7 +787,7 @@ public void DeactivateWheels()
 			CurrentWheel.GetComponent<RenderCubemapReflection>().Regenerate();
 		}
 		// The loaded texture array is released once the decal has been applied.
-		TPCD = null;
+		LoadedDecals = null;
 		
 	}
 

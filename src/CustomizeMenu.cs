@@ -1377,43 +1377,43 @@ public class CustomizeMenu : MonoBehaviour
 		}
 	
 		//Set icons on/and show them, 
-		public void SetIcons (string men, int dir, string adi, bool Reset = false)
+		public void SetIcons (string Menu, int dir, string IconPrefix, bool Reset = false)
 		{
 				int i = 0;
 
-				// Only the known prefixes, or a reset with a non-blank adi, run the loop.
+				// Only the known prefixes, or a reset with a non-blank IconPrefix, run the loop.
 				// SetupMenus resets with empty strings, so that reset does nothing here.
-				if (men == "btnpaint" || men == "btndecail" || men == "btnneon" || men == "btnwheel" || men == "btnglass" || men == "btncar" || (Reset == true && adi != string.Empty && adi != " ")) {
+				if (Menu == "btnpaint" || Menu == "btndecail" || Menu == "btnneon" || Menu == "btnwheel" || Menu == "btnglass" || Menu == "btncar" || (Reset == true && IconPrefix != string.Empty && IconPrefix != " ")) {
 						for (int ib = 1; ib <= 5; ib++) {
-								GameObject AdIcon = (GameObject)this.GetType ().GetField ("Icon_" + ib).GetValue (this);
-				AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = true;
+								GameObject Icon = (GameObject)this.GetType ().GetField ("Icon_" + ib).GetValue (this);
+				Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = true;
 				// Slot size depends on the category's icon art: wheels and neon 90x90, paint
 				// 110x85, decals 148x108, everything else 137x137.
-				if (men == "btnwheel" || men == "btnneon") {
-					AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 90;
-					AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 90;
-				} else if (men == "btnpaint") {
-										AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 110;
-										AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 85;
-								} else if (men == "btndecail") {
-					AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 148;
-					AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 108;
+				if (Menu == "btnwheel" || Menu == "btnneon") {
+					Icon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 90;
+					Icon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 90;
+				} else if (Menu == "btnpaint") {
+										Icon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 110;
+										Icon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 85;
+								} else if (Menu == "btndecail") {
+					Icon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 148;
+					Icon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 108;
 								} else {
-										AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 137;
-										AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 137;
+										Icon.transform.FindChild ("Background").GetComponent<UITexture> ().width = 137;
+										Icon.transform.FindChild ("Background").GetComponent<UITexture> ().height = 137;
 								}
 
 								//Reset
 								if (Reset == true) {
-										AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField ("btncar" + ib).GetValue (this);
+										Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField ("btncar" + ib).GetValue (this);
 					
 								} else {
 					// Reads the index this slot shows now from its texture name, using the same
 					// two-digit-then-one-digit rule as the click handler. Paging is always
 					// relative to what is on screen.
-					if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out i)) {
+					if (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out i)) {
 					} else {
-											i = int.Parse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
+											i = int.Parse (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
 									}
 
 						// Stops paging left once the first slot already shows index 1, so no slot
@@ -1436,11 +1436,11 @@ public class CustomizeMenu : MonoBehaviour
 						// Slots beyond the item count are hidden rather than given a texture; the
 						// same applies to each category below.
 						if (ib > TotalCarAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							// Shifts this slot by dir, so a field named adi + (i + dir) must exist
-							// for every reachable index.
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							// Shifts this slot by dir, so a field named IconPrefix + (i + dir) must
+							// exist for every reachable index.
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 										} else if (WheelMenu.activeSelf && WheelMenuActive) {
 											if (dir == 1 && TotalWheelAmmount <= 5) {
@@ -1451,9 +1451,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalWheelAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 										} else if (WheelMenu.activeSelf && WheelColorMenuActive) {
 											// Wheel colours reuse the paint textures and the paint
@@ -1467,9 +1467,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalPaintAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 								} else if (PaintMenu.activeSelf && !DecalMenuActive) {
 											if (dir == 1 && TotalPaintAmmount <= 5) {
@@ -1480,9 +1480,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalPaintAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 								} else if (PaintMenu.activeSelf && DecalMenuActive) {
 											if (dir == 1 && TotalDecalAmmount <= 5) {
@@ -1493,9 +1493,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalDecalAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 								} else if (GlassMenu.activeSelf && !NeonMenuActive) {
 											if (dir == 1 && TotalGlassAmmount <= 5) {
@@ -1506,9 +1506,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalGlassAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 								} else if (GlassMenu.activeSelf && NeonMenuActive) {
 											if (dir == 1 && TotalNeonAmmount <= 5) {
@@ -1519,9 +1519,9 @@ public class CustomizeMenu : MonoBehaviour
 						}
 
 						if (ib > TotalNeonAmmount) {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().enabled = false;
 						} else {
-							AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (adi + string.Empty + (i + dir)).GetValue (this);
+							Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture = (Texture2D)this.GetType ().GetField (IconPrefix + string.Empty + (i + dir)).GetValue (this);
 							}						
 								}
 					}
@@ -2021,24 +2021,24 @@ public class CustomizeMenu : MonoBehaviour
 		{
 				//Icons
 				for (int i = 1; i <= 5; i++) {
-						GameObject AdIcon = (GameObject)this.GetType ().GetField ("Icon_" + i).GetValue (this);
+						GameObject Icon = (GameObject)this.GetType ().GetField ("Icon_" + i).GetValue (this);
 			int b;
-			if (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out b)) {
+			if (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length > 1 && int.TryParse (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 2)), out b)) {
 			} else {
-				b = int.Parse (AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((AdIcon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
+				b = int.Parse (Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Substring ((Icon.transform.FindChild ("Background").GetComponent<UITexture> ().mainTexture.name.Length - 1)));
 			}
 
 						if (PaintMenu.activeSelf && PaintMenuActive) {
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Paint_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 						} else if (PaintMenu.activeSelf && DecalMenuActive) {
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Decals_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 
 						} else if (CarMenu.activeSelf) {
@@ -2046,39 +2046,39 @@ public class CustomizeMenu : MonoBehaviour
 								// other items are owned per car, so their flags are on the car's
 								// CarUserControl.
 								if ((bool)Vars.GetType().GetField("Bought_Car_"+b).GetValue(Vars)) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 
 						} else if (WheelMenu.activeSelf && WheelMenuActive) {
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Wheels_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 
 						} else if (WheelMenu.activeSelf && WheelColorMenuActive) {
 								//Set icon
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_WheelsColor_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 
 						} else if (GlassMenu.activeSelf && GlassMenuActive) {
 								//Set icon
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Glass_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 						} else if (GlassMenu.activeSelf && NeonMenuActive) {
 								//Set icon
 								if ((bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Neon_"+b).GetValue(TempCar.GetComponent<CarUserControl>())) {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (false);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (false);
 								} else {
-										AdIcon.transform.FindChild ("Locked").gameObject.SetActive (true);
+										Icon.transform.FindChild ("Locked").gameObject.SetActive (true);
 								}
 						}
 				}

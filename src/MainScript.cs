@@ -70,11 +70,11 @@ public class MainScript : MonoBehaviour
 	
 		// The prefab path is built from the level number, e.g. level 3 loads "Levels/Track_3".
 		Instantiate (Resources.Load ("Levels/" + "Track_" + Vars.CurrentLevel, typeof(GameObject)));
-		GameObject[] temp = GameObject.FindGameObjectsWithTag ("CheckPointCount");
+		GameObject[] Checkpoints = GameObject.FindGameObjectsWithTag ("CheckPointCount");
 		// CheckTime and each rival's AI list are indexed at FinalCheckpoint - 1, so a track needs
 		// at least one tagged object and lists at least this long. With zero tags the index is -1
 		// and throws.
-		FinalCheckpoint = temp.Length;
+		FinalCheckpoint = Checkpoints.Length;
 	}
 
 	public void AddCarToTrack ()
@@ -478,49 +478,49 @@ public class MainScript : MonoBehaviour
 			// S_AtRace is incremented further down, so the race just finished is counted here.
 			if (Vars.S_AtRace + 1 >= Vars.S_TotalRaces) {
 				// A copy is taken so sorting does not reorder TA.AIA.
-				List<TrackAverages.AIAC> AIAC2 = new List<TrackAverages.AIAC> (TA.AIA);
+				List<TrackAverages.AIAC> Standings = new List<TrackAverages.AIAC> (TA.AIA);
 
-				TrackAverages.AIAC SelfAIAC = new TrackAverages.AIAC ();
-				SelfAIAC.IsAI = false;
-				SelfAIAC.Name = Vars.PlayerName;
-				SelfAIAC.Points = Vars.RacePoints;
+				TrackAverages.AIAC PlayerEntry = new TrackAverages.AIAC ();
+				PlayerEntry.IsAI = false;
+				PlayerEntry.Name = Vars.PlayerName;
+				PlayerEntry.Points = Vars.RacePoints;
 				// There are 15 slots, and the last one holds the player's race time.
 				for (int i = 0; i < 15; i++) {
-					SelfAIAC.AI.Add (0);
+					PlayerEntry.AI.Add (0);
 				}
-				SelfAIAC.AI [14] = PlayerCarController.RaceTime;
+				PlayerEntry.AI [14] = PlayerCarController.RaceTime;
 				Vars.PlayerRaceTime = PlayerCarController.RaceTime;
 
-				AIAC2.Add (SelfAIAC);
+				Standings.Add (PlayerEntry);
 
 				// Ascending sort then Reverse gives the highest points first. List.Sort is
 				// unstable, so tied entries can come in any order.
-				AIAC2.Sort ((x, y) => (x.Points.CompareTo (y.Points)));
-				AIAC2.Reverse ();
+				Standings.Sort ((x, y) => (x.Points.CompareTo (y.Points)));
+				Standings.Reverse ();
 					
 				// 1st unlocks a class and gives a ticket and a spin, 2nd a ticket and a spin, 3rd
 				// a spin. The list always has at least 10 entries.
-				if (!AIAC2 [0].IsAI) {	//FIRST
+				if (!Standings [0].IsAI) {	//FIRST
 					Vars.ClassesUnlocked++;
 					Vars.AddChampionshipTicket (1);
 					Vars.AddSpin (1);
 				}
-				if (!AIAC2 [1].IsAI) {	//SECOND
+				if (!Standings [1].IsAI) {	//SECOND
 					Vars.AddChampionshipTicket (1);
 					Vars.AddSpin (1);
 				}
-				if (!AIAC2 [2].IsAI) {	//THIRD
+				if (!Standings [2].IsAI) {	//THIRD
 					Vars.AddSpin (1);
 				}
 				// Only the top nine are scanned. A player ranked tenth keeps the position from
 				// UpdatePlayerPosition.
 				for (int i = 0; i < 9; i++) {
-					if (!AIAC2 [i].IsAI) {
+					if (!Standings [i].IsAI) {
 						PlayerCarController.RacePosition = (i + 1);
 						break;
 					}
 				}
-				Debug.Log ("Finished first: " + (!AIAC2 [0].IsAI));
+				Debug.Log ("Finished first: " + (!Standings [0].IsAI));
 			}
 		}
 

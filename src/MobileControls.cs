@@ -152,13 +152,13 @@ public class MobileControls : MonoBehaviour
 	public void OnPressSteeringWheel ()
 	{
 		IsSteering = true;
-		foreach (Touch tch1 in Input.touches) {
+		foreach (Touch tch in Input.touches) {
 			// The wheel takes the touch that began this frame. If several began, the last one
 			// listed wins.
-			if (tch1.phase == TouchPhase.Began) {
-				SteeringWheelTouchID = tch1.fingerId;
+			if (tch.phase == TouchPhase.Began) {
+				SteeringWheelTouchID = tch.fingerId;
 				// The grab spot is the angle to turn from, so a new grab does not jump the wheel.
-				wheelOldAngle = (Vector2.Angle (Vector2.up, (new Vector3 (tch1.position.x - wheelCenter.x, tch1.position.y - wheelCenter.y, 0f))));
+				wheelOldAngle = (Vector2.Angle (Vector2.up, (new Vector3 (tch.position.x - wheelCenter.x, tch.position.y - wheelCenter.y, 0f))));
 			}
 		}
 	}
@@ -178,16 +178,16 @@ public class MobileControls : MonoBehaviour
 		if (!Mathf.Approximately (0, wheelAngle)) {
 			doSteeringWidgetRotation ();
 
-			float i = speedRotateBack * Time.deltaTime;
+			float step = speedRotateBack * Time.deltaTime;
 
-			if (Mathf.Abs (i) > Mathf.Abs (wheelAngle)) {
+			if (Mathf.Abs (step) > Mathf.Abs (wheelAngle)) {
 				wheelAngle = 0;
 				return;
 			}
 			if (wheelAngle > 0) {
-				wheelAngle -= i;
+				wheelAngle -= step;
 			} else {
-				wheelAngle += i;
+				wheelAngle += step;
 			}
 		} else {
 			wheelAngle = 0;
@@ -201,13 +201,13 @@ public class MobileControls : MonoBehaviour
 	{
 		// Vector2.Angle is unsigned (0 to 180 from straight up), so the touch's side of the centre
 		// sets the direction. Touches within 10 px are ignored because the angle jumps there.
-		float i = (Vector2.Angle (Vector2.up, (new Vector3 (Tend.x - wheelCenter.x, Tend.y - wheelCenter.y, 0f))));
+		float touchAngle = (Vector2.Angle (Vector2.up, (new Vector3 (Tend.x - wheelCenter.x, Tend.y - wheelCenter.y, 0f))));
 		if (Vector2.Distance (new Vector2 (Tend.x, Tend.y), new Vector2 (wheelCenter.x, wheelCenter.y)) > 10.0f) {
 			
 			if (Tend.x > wheelCenter.x)
-				wheelAngle -= i - wheelOldAngle;
+				wheelAngle -= touchAngle - wheelOldAngle;
 			else
-				wheelAngle += i - wheelOldAngle;
+				wheelAngle += touchAngle - wheelOldAngle;
 		}
 
 		// The limit is ±wheelAngleMax degrees, 500 by default, which is more than one full turn.
@@ -217,7 +217,7 @@ public class MobileControls : MonoBehaviour
 			wheelAngle = -wheelAngleMax;
 		}
 
-		wheelOldAngle = i;
+		wheelOldAngle = touchAngle;
 	}
 
 	private void doSteeringWidgetRotation ()

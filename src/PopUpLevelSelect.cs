@@ -191,17 +191,17 @@ public class PopUpLevelSelect : MonoBehaviour {
 	{
 		//Get A I list from track averages and add the player to it
 		AiList = new List<TrackAverages.AIAC>(TA.AIA);
-		TrackAverages.AIAC PlayerList = new TrackAverages.AIAC();
-		PlayerList.IsAI = false;
-		PlayerList.Name = Vars.PlayerName;
-		PlayerList.Points = Vars.RacePoints;
+		TrackAverages.AIAC PlayerEntry = new TrackAverages.AIAC();
+		PlayerEntry.IsAI = false;
+		PlayerEntry.Name = Vars.PlayerName;
+		PlayerEntry.Points = Vars.RacePoints;
 		// The player entry needs 15 time slots like the AI entries, with its own race time in the
 		// last one, index 14.
 		for (var i = 0; i < 15; i++) {
-			PlayerList.AI.Add(0);
+			PlayerEntry.AI.Add(0);
 		}
-		PlayerList.AI[14] = Vars.PlayerRaceTime;
-		AiList.Add(PlayerList);
+		PlayerEntry.AI[14] = Vars.PlayerRaceTime;
+		AiList.Add(PlayerEntry);
 		
 		//Add the AI Rivals points to the season list
 		int Cycle = 0;

@@ -123,15 +123,15 @@ public class PopUpMenuScript : MonoBehaviour
 
         }
         //Change finished image
-        int x = MS.PlayerCarController.RacePosition;
+        int Position = MS.PlayerCarController.RacePosition;
         // Position 0 is shown with the 10th-place image.
-        if (x == 0)
+        if (Position == 0)
         {
-            x = 10;
+            Position = 10;
         }
         // Picks the texture by reflection. Each image must stay a public field named
         // FinishedPos_<n>_Text for n 1..10, or GetField returns null and this line throws.
-        FinTex.mainTexture = GetType().GetField("FinishedPos_" + x + "_Text").GetValue(this) as Texture2D;
+        FinTex.mainTexture = GetType().GetField("FinishedPos_" + Position + "_Text").GetValue(this) as Texture2D;
 
         //Set Leaderboard positions
         ShowLeaderboard();
@@ -182,20 +182,20 @@ public class PopUpMenuScript : MonoBehaviour
         // A new list is built from TA.AIA so that adding the player and sorting do not reorder
         // TA.AIA itself.
         AiList = new List<TrackAverages.AIAC>(TA.AIA);
-        TrackAverages.AIAC Playerr = new TrackAverages.AIAC();
-        Playerr.IsAI = false;
-        Playerr.Name = Vars.PlayerName;
-        Playerr.Points = Vars.RacePoints;
+        TrackAverages.AIAC PlayerEntry = new TrackAverages.AIAC();
+        PlayerEntry.IsAI = false;
+        PlayerEntry.Name = Vars.PlayerName;
+        PlayerEntry.Points = Vars.RacePoints;
         // The player entry gets 15 time slots to match the AI entries. FinalCheckpoint must be
         // between 1 and 15 for the next line's index.
         for (int x = 0; x < 15; x++)
         {
-            Playerr.AI.Add(0);
+            PlayerEntry.AI.Add(0);
         }
-        Playerr.AI[MS.FinalCheckpoint-1] = MS.PlayerCarController.RaceTime;
+        PlayerEntry.AI[MS.FinalCheckpoint-1] = MS.PlayerCarController.RaceTime;
         // Stored so other screens can read the player's final time.
         Vars.PlayerRaceTime = MS.PlayerCarController.RaceTime;
-        AiList.Add(Playerr);
+        AiList.Add(PlayerEntry);
         // Ascending by time at the final checkpoint, so the fastest entry comes first.
         AiList.Sort(delegate(TrackAverages.AIAC x, TrackAverages.AIAC y)
         {

@@ -15,7 +15,7 @@ public class ShopScript : MonoBehaviour {
 	public GameObject Item9Ammount;
 
 
-	GameObject ll;
+	GameObject MoneyLabel;
 
 	//Audio
 	public AudioClip ClickSound;
@@ -69,8 +69,8 @@ public class ShopScript : MonoBehaviour {
 		AudioSource = SetUpAudioSource(ClickSound);	//Click Sound
 		AudioSource = SetUpAudioSource(BuySound);	//Buy Sound
 		// MoneyLabel must exist in the scene, or Find returns null and this line throws.
-		ll = GameObject.Find("MoneyLabel");	//Find Money Label
-		ll.GetComponent<UILabel>().text = TurnIntToString(Vars.Money);
+		MoneyLabel = GameObject.Find("MoneyLabel");	//Find Money Label
+		MoneyLabel.GetComponent<UILabel>().text = TurnIntToString(Vars.Money);
 		UpdateMoneyLabels();
 	}
 
@@ -95,8 +95,8 @@ public class ShopScript : MonoBehaviour {
 	/// </summary>
 	public void CloseShop() //If close is clicked
 	{
-		ll = GameObject.Find("MoneyLabel");	//Find Money Label
-		ll.GetComponent<UILabel>().text = TurnIntToString(Vars.Money);
+		MoneyLabel = GameObject.Find("MoneyLabel");	//Find Money Label
+		MoneyLabel.GetComponent<UILabel>().text = TurnIntToString(Vars.Money);
 		Vars.Pause = false; //Unpause
 		Vars.PopOpen = false;
 		enabled = false; //disable script

@@ -13,7 +13,7 @@ public class TicketShopScript : MonoBehaviour {
 	public UILabel PriceLabel;
 	
 	
-	GameObject ll;
+	GameObject MoneyLabel;
 	
 	//Audio
 	public AudioClip ClickSound;
