@@ -580,11 +580,10 @@ public class PopUpMenuScript : MonoBehaviour
     //About to level
     public void ToRaceSelect()
     {
-        GameObject Prefab;
-        Prefab = Instantiate(Resources.Load("Menus/POP_LVL", typeof(GameObject))) as GameObject;
-        Prefab.transform.parent = GameObject.Find("UI Root").transform;
-        Prefab.transform.localPosition = new Vector3(0, 0, 0);
-        Prefab.transform.localScale = new Vector3(1, 1, 1);
+        GameObject POP_LVL = Instantiate(Resources.Load("Menus/POP_LVL", typeof(GameObject))) as GameObject;
+        POP_LVL.transform.parent = GameObject.Find("UI Root").transform;
+        POP_LVL.transform.localPosition = new Vector3(0, 0, 0);
+        POP_LVL.transform.localScale = new Vector3(1, 1, 1);
         // Disabled before Destroy so that Update, including the Escape handler, does not run for
         // the rest of this frame.
         enabled = false;
